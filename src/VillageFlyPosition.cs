@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class VillageFlyPosition : MonoBehaviour {
+
+
+    public VillageFlyPosition()
+    {
+
+    }
+	void Start () {
+	
+	}
+	
+	void Update () {
+
+	}
+}
