@@ -1,0 +1,17 @@
+/// <summary>
+/// The game's scenes; ToString() is the name that Application.LoadLevel gets.
+/// </summary>
+public enum Scene
+{
+	MenuScene,
+	ControlsScene,
+	CloverCreek,
+	CloverCreek_7_Test,
+	Shop,
+	Saloon,
+	Jail,
+	YourRoom,
+	Mine,
+	Desert,
+	Thanks
+}

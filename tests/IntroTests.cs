@@ -1,0 +1,25 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class IntroTests : SceneTest
+{
+	[Fact]
+	public void IntroLoadsTheTitleSceneAfterItsTimeoutAndNotBefore()
+	{
+		Scenes.Intro();
+		Engine.Run(2.9f);
+		Assert.Empty(loadedScenes);
+		Engine.Run(0.2f);
+		Assert.Equal(new[] { "MenuScene" }, loadedScenes);
+		Assert.False(Screen.showCursor);
+	}
+
+	[Fact]
+	public void StartPrintsTheIntrosRequestAndEndsOnASceneItDoesNotMake()
+	{
+		StringWriter output = new StringWriter();
+		Program.Run(new StringReader("\n\n"), output);
+		Assert.Contains("scene: MenuScene", output.ToString());
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: a clean engine, PlayerPrefs in a file of their own, and what the game logs and asks to load.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+	protected readonly List<string> logs = new List<string>();
+	protected readonly List<string> loadedScenes = new List<string>();
+
+	protected SceneTest()
+	{
+		Engine.Reset(1);
+		PlayerPrefs.File = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
+		PlayerPrefs.Reload();
+		Engine.Logged += (message, type) => logs.Add(message);
+		Engine.LevelRequested += name => loadedScenes.Add(name);
+	}
+
+	public void Dispose()
+	{
+		if (File.Exists(PlayerPrefs.File)) File.Delete(PlayerPrefs.File);
+	}
+}
