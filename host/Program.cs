@@ -46,6 +46,7 @@ public static class Program
 				}
 			}
 		}
+		if (Engine.QuitRequested) output.WriteLine("quit");
 		return 0;
 	}
 }

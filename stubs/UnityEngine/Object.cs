@@ -56,6 +56,14 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 
+		/// <summary>The first component of that type on an active object, in the order they were made.</summary>
+		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return Engine.allComponents.Where(c => c && type.IsInstanceOfType(c) && c.gameObject.activeInHierarchy).ToArray();
+		}
+
 		internal virtual void DestroyNow() { destroyed = true; }
 	}
 

@@ -52,13 +52,11 @@ namespace UnityEngine
 		/// <summary>Ends the scene at the end of this frame and tells the host (Engine.LevelRequested) which scene to load.</summary>
 		public static void LoadLevel(string name)
 		{
-			Debug.Log("LoadLevel " + name);
 			Engine.pendingLevel = name;
 		}
 
 		public static void Quit()
 		{
-			Debug.Log("Quit");
 			Engine.QuitRequested = true;
 		}
 	}
