@@ -30,7 +30,7 @@ public class PokerCard : MonoBehaviour {
 		name = rank.ToString () + suit.ToString();
 		// Ranks below JACK show their numeric enum value; JACK and above show the first letter of
 		// the name and turn on a sprite named after the rank.
-		if (newRank < PokerCardRanks.JACK) {
+		if (newRank < PokerCardRanks.Jack) {
 			transform.Find ("Rank").GetComponent<TextMesh> ().text = ((int)newRank) + string.Empty;
 			transform.Find ("CardFrontSides/Card").GetComponent<SpriteRenderer> ().enabled = true;
 		} else {
