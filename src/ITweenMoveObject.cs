@@ -1,15 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Slides itself to moveTarget with iTween once it starts, as when a cutscene activates it.
+/// A cutscene step that slides its object to moveTarget with iTween and ends when it gets there.
 /// </summary>
-public class ITweenMoveObject : MonoBehaviour
+public class ITweenMoveObject : CutSceneComponent
 {
 	public Transform moveTarget;
 	public float moveTime = 1f;
 
-	void Start()
+	public override void OnActivated()
 	{
-		iTween.MoveTo(gameObject, new ITweenBuilder().SetPosition(moveTarget.position).SetTime(moveTime).Build());
+		iTween.MoveTo(gameObject, new ITweenBuilder().SetPosition(moveTarget.position).SetTime(moveTime)
+			.SetOnComplete("DeActivate").SetOnCompleteTarget(gameObject).Build());
 	}
 }

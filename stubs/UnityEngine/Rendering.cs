@@ -115,10 +115,12 @@ namespace UnityEngine
 		private bool playing;
 		private float endTime;
 
-		public bool isPlaying { get { return playing && (loop || !clip || Time.time < endTime); } }
+		public bool isPlaying { get { return playing && gameObject.activeInHierarchy && (loop || !clip || Time.time < endTime); } }
 
+		/// <summary>A disabled source or one on an inactive object does not play, as in Unity.</summary>
 		public void Play()
 		{
+			if (!enabled || !gameObject.activeInHierarchy) return;
 			playing = true;
 			endTime = Time.time + (clip ? clip.length : 0f);
 		}
@@ -126,5 +128,7 @@ namespace UnityEngine
 		public void Stop() { playing = false; }
 
 		public void Pause() { playing = false; }
+
+		private void OnDisable() { playing = false; }
 	}
 }
