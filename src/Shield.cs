@@ -49,7 +49,7 @@ public class Shield : SpecialItem {
 			//Destroy the bullet
 			GameObject.Destroy(bullet.gameObject);
 
-			GetComponentInChildren<Blink2D>().DoBlink();
+			GetComponentInChildren<Blink2D>().Blink();
 			
 			if(health <= 0)
 			{
