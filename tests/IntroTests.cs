@@ -2,6 +2,10 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
+namespace Tests;
+
+using Assert = Xunit.Assert;
+
 public class IntroTests : SceneTest
 {
 	[Fact]

@@ -6,6 +6,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+namespace Tests;
+
+using Assert = Xunit.Assert;
+
 /// <summary>
 /// Base of the tests: a clean engine, PlayerPrefs in a file of their own, and what the game logs and asks to load.
 /// </summary>
