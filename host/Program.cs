@@ -20,6 +20,18 @@ public static class Program
 		return Run(Console.In, Console.Out);
 	}
 
+	/// <summary>What the active texts show, one line each, the selected (yellow) ones marked with "&gt;".</summary>
+	public static string Screen()
+	{
+		List<string> lines = new List<string>();
+		foreach (UnityEngine.Object item in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
+		{
+			TextMesh text = (TextMesh)item;
+			if (text.text.Length > 0) lines.Add((text.color == Color.yellow ? "> " : "  ") + text.text);
+		}
+		return lines.Count == 0 ? "" : "--\n" + string.Join("\n", lines);
+	}
+
 	public static int Run(TextReader input, TextWriter output)
 	{
 		Engine.Reset(Environment.TickCount);
@@ -28,12 +40,15 @@ public static class Program
 		Engine.LevelRequested += name => requested = name;
 		Scenes.Build("IntroScreen");
 		int idle = 0;
+		string shown = "";
 		while (!Engine.QuitRequested && idle < FramesAfterInput)
 		{
 			string line = input.ReadLine();
 			if (line == null) idle++;
 			Engine.Press((line ?? "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries));
 			Engine.Step();
+			string screen = Screen();
+			if (screen != shown && (shown = screen).Length > 0) output.WriteLine(screen);
 			if (requested != null)
 			{
 				string scene = requested;

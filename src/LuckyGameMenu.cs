@@ -16,6 +16,7 @@ public class LuckyGameMenu : Menu
 		// If any of save slots 1 to 3 can be loaded, the selection starts on the second button
 		// (index 1).
 		if(SaveUtils.CanLoadFromSlot(1) || SaveUtils.CanLoadFromSlot(2) || SaveUtils.CanLoadFromSlot(3) ){
+			currentMenuButton.OnUnSelected();
 			currentMenuButton= menuButtons[1];
 			currentMenuButton.OnSelected();
 			currentIndex=1;

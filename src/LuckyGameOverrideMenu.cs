@@ -26,6 +26,8 @@ public class LuckyGameOverrideMenu : Menu
 				DispatchMessage("OnOverrideMenuClosed");
 			break;
 		}
+		// Like the other menus it takes no more input until it is shown again.
+		isActive=false;
 	}
 	
 	protected override void OnStartNewGame (){

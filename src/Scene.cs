@@ -5,6 +5,7 @@ public enum Scene
 {
 	MenuScene,
 	ControlsScene,
+	Intro,
 	CloverCreek,
 	CloverCreek_7_Test,
 	Shop,

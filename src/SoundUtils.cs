@@ -46,6 +46,12 @@ public static class SoundUtils
 		return PlayerPrefs.GetFloat(soundType + "Volume", 1f);
 	}
 
+	public static void SaveVolume(SoundType soundType, float volume)
+	{
+		PlayerPrefs.SetFloat(soundType + "Volume", volume);
+		PlayerPrefs.Save();
+	}
+
 	private static void SetVolume(SoundType soundType, float volume)
 	{
 		foreach (SoundObject soundObject in SceneUtils.FindObjects<SoundObject>())

@@ -20,10 +20,16 @@ public class IntroTests : SceneTest
 	}
 
 	[Fact]
-	public void StartPrintsTheIntrosRequestAndEndsOnASceneItDoesNotMake()
+	public void StartGoesFromTheIntroThroughTheTitleMenuToTheFirstLevel()
 	{
 		StringWriter output = new StringWriter();
-		Program.Run(new StringReader("\n\n"), output);
-		Assert.Contains("scene: MenuScene", output.ToString());
+		string presses = new string('\n', 200) + "menu_select\n\nmenu_select\n\n\nmenu_select\n";
+		Program.Run(new StringReader(presses), output);
+		string printed = output.ToString();
+		Assert.Contains("scene: MenuScene", printed);
+		Assert.Contains("> New game", printed);
+		Assert.Contains("> Slot 1: empty", printed);
+		Assert.Contains("scene: ControlsScene", printed);
+		Assert.EndsWith("scene: Intro\nthe host does not make the scene Intro; it ends here\n", printed.Replace("\r", ""));
 	}
 }

@@ -21,10 +21,25 @@ public abstract class SceneTest : IDisposable
 	protected SceneTest()
 	{
 		Engine.Reset(1);
+		GameSettings.CHOSEN_SAVE_SLOT = 1;
 		PlayerPrefs.File = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		PlayerPrefs.Reload();
 		Engine.Logged += (message, type) => logs.Add(message);
 		Engine.LevelRequested += name => loadedScenes.Add(name);
+	}
+
+	/// <summary>Holds these buttons for one frame, then releases them for another.</summary>
+	protected static void Tap(params string[] buttons)
+	{
+		Engine.Press(buttons);
+		Engine.Step();
+		Engine.Press();
+		Engine.Step();
+	}
+
+	protected static T Find<T>(string name) where T : Component
+	{
+		return GameObject.Find(name).GetComponent<T>();
 	}
 
 	public void Dispose()

@@ -127,16 +127,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>A behaviour enabled during this frame waits for the next one, where Start comes first.</summary>
 		private static void CallOnAll(string message)
 		{
 			foreach (Behaviour b in allComponents.OfType<MonoBehaviour>().ToArray())
 			{
-				if (!b.started && b.awoken && Live(b))
-				{
-					b.started = true;
-					Messages.Call(b, "Start", null, false);
-				}
-				if (b.started && Live(b)) Messages.Call(b, message, null, false);
+				if (b.started && Live(b) && b.enabledFrame != Time.frameCount) Messages.Call(b, message, null, false);
 			}
 		}
 
@@ -183,7 +179,11 @@ namespace UnityEngine
 				b.awoken = true;
 				Messages.Call(b, "Awake", null, false);
 			}
-			if (b && b.enabled && b.gameObject.activeInHierarchy) Messages.Call(b, "OnEnable", null, false);
+			if (b && b.enabled && b.gameObject.activeInHierarchy)
+			{
+				b.enabledFrame = Time.frameCount;
+				Messages.Call(b, "OnEnable", null, false);
+			}
 		}
 
 		/// <summary>Awakes or enables (or disables) every behaviour under go whose active state changed.</summary>

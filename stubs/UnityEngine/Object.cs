@@ -244,6 +244,7 @@ namespace UnityEngine
 		private bool isEnabled = true;
 		internal bool awoken;
 		internal bool started;
+		internal int enabledFrame = -1;
 
 		internal void SetEnabledSilently(bool value) { isEnabled = value; }
 
@@ -254,6 +255,7 @@ namespace UnityEngine
 			{
 				if (isEnabled == value) return;
 				isEnabled = value;
+				if (value) enabledFrame = Time.frameCount;
 				if (awoken && gameObject.activeInHierarchy) Messages.Call(this, value ? "OnEnable" : "OnDisable", null, false);
 			}
 		}
