@@ -8,6 +8,10 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
+	private static GameObject Make(string name, GameObject parent = null) { return Prefabs.Make(name, parent); }
+	private static TextMesh Text(string name, string text, GameObject parent) { return Prefabs.Text(name, text, parent); }
+	private static SoundObject Sound(string name, SoundType type, GameObject parent, bool loop = false) { return Prefabs.Sound(name, type, parent, loop); }
+
 	private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 	{
 		{ "IntroScreen", Intro },
@@ -23,35 +27,6 @@ public static class Scenes
 		return true;
 	}
 
-	/// <summary>A new inactive object, under parent when one is given.</summary>
-	public static GameObject Make(string name, GameObject parent = null)
-	{
-		GameObject go = new GameObject(name);
-		if (parent) go.transform.parent = parent.transform;
-		else go.SetActive(false);
-		return go;
-	}
-
-	/// <summary>An object holding a TextMesh with that text.</summary>
-	public static TextMesh Text(string name, string text, GameObject parent)
-	{
-		TextMesh mesh = Make(name, parent).AddComponent<TextMesh>();
-		mesh.text = text;
-		return mesh;
-	}
-
-	/// <summary>A SoundObject with its AudioSource.</summary>
-	public static SoundObject Sound(string name, SoundType type, GameObject parent, bool loop = false)
-	{
-		GameObject go = Make(name, parent);
-		AudioSource source = go.AddComponent<AudioSource>();
-		source.loop = loop;
-		source.clip = new AudioClip { length = 1f };
-		SoundObject sound = go.AddComponent<SoundObject>();
-		sound.soundType = type;
-		return sound;
-	}
-
 	/// <summary>The intro: the IntroScreen, loading the title scene after a few seconds.</summary>
 	public static void Intro()
 	{
@@ -64,17 +39,8 @@ public static class Scenes
 
 	private static T MakeMenu<T>(string name, params (string label, MenuButtonType type)[] buttons) where T : Menu
 	{
-		GameObject root = Make(name);
-		T menu = root.AddComponent<T>();
-		menu.menuButtons = new List<MenuButton>();
-		foreach (var (label, type) in buttons)
-		{
-			GameObject button = Make(label, root);
-			MenuButton menuButton = button.AddComponent<MenuButton>();
-			menuButton.menuButtonType = type;
-			Text("Label", label, button);
-			menu.menuButtons.Add(menuButton);
-		}
+		T menu = Prefabs.Menu<T, MenuButton>(name, null, Array.ConvertAll(buttons, b => b.label));
+		for (int i = 0; i < buttons.Length; i++) menu.menuButtons[i].menuButtonType = buttons[i].type;
 		return menu;
 	}
 
@@ -116,5 +82,88 @@ public static class Scenes
 		root.AddComponent<ControlsScene>().sceneToLoad = Scene.Intro;
 		Text("Controls", "Controls: press select to go on", root);
 		root.SetActive(true);
+	}
+
+	/// <summary>A playing card as the card prefab holds it: rank text, face sprites and suit sprites.</summary>
+	private static PokerCard CardPrefab()
+	{
+		GameObject card = Make("PokerCard");
+		Text("Rank", "", card);
+		GameObject faces = Make("CardFrontSides", card);
+		Make("Card", faces).AddComponent<SpriteRenderer>().enabled = false;
+		foreach (string rank in Enum.GetNames(typeof(PokerCardRanks))) Make("Card-" + rank, faces).AddComponent<SpriteRenderer>().enabled = false;
+		GameObject suits = Make("Suits", faces);
+		foreach (string suit in Enum.GetNames(typeof(Suits))) Make(suit, suits).AddComponent<SpriteRenderer>().enabled = false;
+		return Engine.Prefab(card.AddComponent<PokerCard>());
+	}
+
+	/// <summary>A chip with a sprite for each worth, as the chip prefab holds them.</summary>
+	private static PokerChip ChipPrefab()
+	{
+		GameObject chip = Make("PokerChip");
+		foreach (string type in Enum.GetNames(typeof(PokerChipType))) Make(type, chip).AddComponent<SpriteRenderer>().enabled = false;
+		return Engine.Prefab(chip.AddComponent<PokerChip>());
+	}
+
+	/// <summary>A poker player as the player prefab holds it: name, bet, money and winner texts, card places, chips.</summary>
+	public static PokerPlayer PokerPlayer(string name, GameObject parent, PokerChip chipPrefab, bool isAI)
+	{
+		GameObject go = Make(name, parent);
+		Text("PlayerName", name, go);
+		Text("PlayerBetAmount", "$0", go);
+		Text("TotalMoneyAmount", "", go);
+		Text("Winner", "Winner!", go);
+		Make("FirstCardPosition", go);
+		Make("SecondCardPosition", go);
+		Make("Chips", go).AddComponent<PokerChipsContainer>().pokerChipPrefab = chipPrefab ?? ChipPrefab();
+		go.AddComponent<PokerPlayerRoundInfo>();
+		if (isAI) go.AddComponent<PokerAIActionDecider>();
+		PokerPlayer player = go.AddComponent<PokerPlayer>();
+		player.isAI = isAI;
+		return player;
+	}
+
+	/// <summary>
+	/// The poker table: the human player ("You", choosing through the poker menu) and AI players, the deck, the
+	/// pot and the manager, "Play again" and "Quit" prompts.
+	/// </summary>
+	public static PokerManager PokerTable(params string[] aiPlayers)
+	{
+		GameObject table = Make("PokerTable");
+		PokerChip chipPrefab = ChipPrefab();
+		PokerManager manager = Make("PokerManager", table).AddComponent<PokerManager>();
+		Text("Draw", "Draw", manager.gameObject);
+		manager.cardsOnTablePosition = Make("CardsOnTable", table).transform;
+		manager.anotherRoundButton = Prefabs.ActionDisplay("PlayAgain", table);
+		manager.quitButton = Prefabs.ActionDisplay("Quit", table);
+		PokerDeck deck = Make("Deck", manager.gameObject).AddComponent<PokerDeck>();
+		deck.pokerCardPrefab = CardPrefab();
+		PokerMoneyPot pot = Make("MoneyPot", table).AddComponent<PokerMoneyPot>();
+		Text("MoneyAmountInPot", "$0", pot.gameObject);
+		pot.pokerChipsParentPlaceHolder = Engine.Prefab(Make("ChipsParent").transform);
+		Make("RoundManager", manager.gameObject).AddComponent<PokerRoundManager>().pokerMoneyPot = pot;
+
+		PokerPlayer human = PokerPlayer("You", table, chipPrefab, false);
+		PokerPlayerActionDecider decider = human.gameObject.AddComponent<PokerPlayerActionDecider>();
+		decider.chooseActionButton = Prefabs.ActionDisplay("ChooseAction", table);
+		decider.pokerMenu = Prefabs.Menu<PokerMenu, PokerMenuButton>("PokerMenu", table, "CheckCall");
+		GameObject betRaise = Make("BetRaise", decider.pokerMenu.gameObject);
+		decider.betRaiseButton = betRaise.AddComponent<BetRaiseMenuButton>();
+		decider.betRaiseButton.pokerPlayer = human;
+		Text("Label", "BetRaise", betRaise);
+		Text("BetRaiseAmount", "", betRaise);
+		GameObject fold = Make("Fold", decider.pokerMenu.gameObject);
+		PokerMenuButton foldButton = fold.AddComponent<PokerMenuButton>();
+		foldButton.pokerAction = PokerActions.FOLD;
+		Text("Label", "Fold", fold);
+		decider.checkCallButton = (PokerMenuButton)decider.pokerMenu.menuButtons[0];
+		decider.pokerMenu.menuButtons.Add(decider.betRaiseButton);
+		decider.pokerMenu.menuButtons.Add(foldButton);
+		decider.pokerMenu.active = false;
+
+		manager.pokerPlayersOrdered = new List<PokerPlayer> { human };
+		foreach (string name in aiPlayers) manager.pokerPlayersOrdered.Add(PokerPlayer(name, table, chipPrefab, true));
+		table.SetActive(true);
+		return manager;
 	}
 }

@@ -22,8 +22,8 @@ public class PokerPlayer : DispatchBehaviour {
     private TextMesh betAmount;
     private TextMesh totalMoneyAmountOutput;
 
-    // Use this for initialization
-	void Start () {
+    // Set up in Awake, so the PokerManager's Start can deal to every player whatever the script order.
+	void Awake () {
         roundInfo = GetComponent<PokerPlayerRoundInfo>();
 		betAmount = transform.Find ("PlayerBetAmount").GetComponent<TextMesh> ();
 		totalMoneyAmountOutput = transform.Find ("TotalMoneyAmount").GetComponent<TextMesh> ();
@@ -32,7 +32,7 @@ public class PokerPlayer : DispatchBehaviour {
 		pokerActionDecider = GetComponent<PokerActionDecider> ();
         pokerActionDecider.AddEventListener(gameObject);
         
-        // Money is set up in Start, so reading it before Start gives 0.
+        // Money is set up in Awake, so reading it before Awake gives 0.
         this.totalMoneyAmount = this.startMoneyAmount;
 		totalMoneyAmountOutput.text = string.Empty + totalMoneyAmount;
 	}

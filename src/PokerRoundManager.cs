@@ -208,7 +208,9 @@ public class PokerRoundManager : DispatchBehaviour {
             currentPlayer = playerThatStartsRound;
             DispatchMessage("OnRoundFinished", null);
         }else {
-            currentPlayer = ListUtils.NextTo(pokerPlayersInRound, pokerPlayer);
+            if(!pokerPlayer.HasFolded()) {
+                currentPlayer = ListUtils.NextTo(pokerPlayersInRound, pokerPlayer);
+            }
             DoActionForCurrentPlayer();
         }
     }
@@ -241,11 +243,10 @@ public class PokerRoundManager : DispatchBehaviour {
             // still have a starter.
             if(pokerPlayer.GetRoundInfo().IsFirstInRound()) {
                 pokerPlayer.GetRoundInfo().SetFirstInRound(false);
-                playerThatStartsRound = ListUtils.NextTo(pokerPlayersInRound, pokerPlayer);
+                playerThatStartsRound = currentPlayer;
                 playerThatStartsRound.GetRoundInfo().SetFirstInRound(true);
             }
-            // The folder is no longer in the list, so NextTo is handed a missing player here; its
-            // result depends on ListUtils.
+            // The folder is no longer in the list; currentPlayer, the player after it, acts next.
             OnPlayerActionDone(pokerPlayer);
         }
     }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,44 +9,113 @@ using Assert = Xunit.Assert;
 
 public class PokerTests : SceneTest
 {
-	private static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
-	/// <summary>A chip with a sprite for each worth, as the chip prefab holds them.</summary>
-	internal static PokerChip ChipPrefab()
-	{
-		GameObject chip = new GameObject("PokerChip");
-		foreach (PokerChipType type in System.Enum.GetValues(typeof(PokerChipType))) Child(chip, type.ToString()).AddComponent<SpriteRenderer>().enabled = false;
-		return chip.AddComponent<PokerChip>();
-	}
-
-	/// <summary>A poker player as the player prefab holds it, with an AI decider.</summary>
-	internal static PokerPlayer PlayerPrefab(string name, PokerChip chipPrefab)
-	{
-		GameObject player = new GameObject(name);
-		foreach (string text in new[] { "PlayerBetAmount", "TotalMoneyAmount", "Winner" }) Child(player, text).AddComponent<TextMesh>();
-		Child(player, "FirstCardPosition");
-		Child(player, "SecondCardPosition");
-		Child(player, "Chips").AddComponent<PokerChipsContainer>().pokerChipPrefab = chipPrefab;
-		player.AddComponent<PokerPlayerRoundInfo>();
-		player.AddComponent<PokerAIActionDecider>();
-		return player.AddComponent<PokerPlayer>();
-	}
-
 	[Fact]
 	public void TheThreeInSceneSelfChecksReportEveryCheckPassed()
 	{
-		PokerChip chip = ChipPrefab();
-		PokerPlayer player = PlayerPrefab("PokerPlayer", chip);
+		PokerPlayer player = Scenes.PokerPlayer("PokerPlayer", null, null, true);
 		player.startMoneyAmount = 200000;
+		player.gameObject.SetActive(true);
+		PokerPlayer prefab = Engine.Prefab(Scenes.PokerPlayer("PokerPlayerPrefab", null, null, true));
 		new GameObject("CardPairLogicTest").AddComponent<CardPairLogicTest>();
-		new GameObject("PokerWinnerTest").AddComponent<PokerWinnerTest>().pokerPlayerPrefab = player;
+		new GameObject("PokerWinnerTest").AddComponent<PokerWinnerTest>().pokerPlayerPrefab = prefab;
 		new GameObject("PokerPlayerChipsFillupTest").AddComponent<PokerPlayerChipsFillupTest>().usedPokerPlayer = player;
 		Engine.Step(2);
 		Assert.DoesNotContain(logs, line => line.Contains("Assert failed"));
+		Assert.Contains(logs, line => line.Contains("won with the pair"));
+	}
+
+	private static PokerPlayerActionDecider Human(PokerManager manager) { return manager.pokerPlayersOrdered.First(p => !p.isAI).GetComponent<PokerPlayerActionDecider>(); }
+
+	private static bool HandDone(PokerManager manager) { return manager.anotherRoundButton.actionText.text == "Play again"; }
+
+	/// <summary>Runs the hand, choosing for the human through the menu each time it opens, until the hand is done.</summary>
+	private static void PlayHand(PokerManager manager, System.Action<PokerPlayerActionDecider> choose)
+	{
+		for (int frame = 0; frame < 60 * 120 && !HandDone(manager); frame++)
+		{
+			Engine.Step();
+			if (Human(manager).pokerMenu.gameObject.activeSelf)
+			{
+				Engine.Step();
+				choose(Human(manager));
+			}
+		}
+	}
+
+	/// <summary>Moves the menu's selection down to the button at index, then presses it, after raising the amount.</summary>
+	private static void Choose(PokerPlayerActionDecider human, int index, int raiseSteps = 0)
+	{
+		List<MenuButton> buttons = human.pokerMenu.menuButtons;
+		int selected = buttons.FindIndex(b => b.GetComponentInChildren<TextMesh>().color == Color.yellow);
+		for (int i = 0; i < (index - selected + buttons.Count) % buttons.Count; i++) Tap("Vertical=-1");
+		for (int i = 0; i < raiseSteps; i++)
+		{
+			Engine.Press("Horizontal=1");
+			Engine.Run(0.35f);
+		}
+		Tap("menu_select");
+	}
+
+	private static int Money(PokerManager manager) { return manager.pokerPlayersOrdered.Sum(p => p.GetTotalMoneyAmount()); }
+
+	[Fact]
+	public void AHandRunsItsFourRoundsToAShowdownThatPaysThePotThenPlayAgainDealsANewHand()
+	{
+		UnityEngine.Random.seed = 2;
+		PokerManager manager = Scenes.PokerTable("Doc", "Kid");
+		Engine.Step();
+		List<int> bets = manager.pokerPlayersOrdered.Select(p => p.GetChipsValue()).ToList();
+		Assert.Contains(5, bets);
+		Assert.Contains(10, bets);
+		Assert.All(manager.pokerPlayersOrdered, p => Assert.Equal(2, p.GetPokerCards().Count));
+
+		bool raised = false;
+		PlayHand(manager, human =>
+		{
+			if (!raised && human.checkCallButton.pokerAction == PokerActions.CALL)
+			{
+				raised = true;
+				Choose(human, 1, 4);
+				Assert.True(human.betRaiseButton.GetCurrentRaiseAmount() > 10);
+				Assert.Equal(human.betRaiseButton.GetCurrentRaiseAmount(), manager.pokerPlayersOrdered[0].GetChipsValue());
+			}
+			else Choose(human, 0);
+		});
+
+		Assert.True(HandDone(manager));
+		Assert.True(raised);
+		Assert.Equal(new[] { "flop-start", "turn-start", "river-start" }, logs.Where(l => l.EndsWith("-start") && l != "preflop-start"));
+		Assert.Contains(logs, l => l.StartsWith("best pair"));
+		Engine.Run(1.5f);
+		bool draw = manager.transform.Find("Draw").gameObject.activeSelf;
+		Assert.True(draw || manager.pokerPlayersOrdered.Count(p => p.transform.Find("Winner").gameObject.activeSelf) == 1);
+		Assert.InRange(Money(manager), 3000 - 2, 3000);
+
+		Tap("Shoot");
+		Assert.False(HandDone(manager));
+		Assert.Equal(PokerRoundType.PREFLOP, manager.currentRoundType);
+		Assert.Contains(5, manager.pokerPlayersOrdered.Select(p => p.GetChipsValue()));
+	}
+
+	[Fact]
+	public void AFoldLeavingOnePlayerGivesHimThePotAtOnce()
+	{
+		PokerManager manager = Scenes.PokerTable("Doc");
+		PlayHand(manager, human => Choose(human, 2));
+		PokerPlayer doc = manager.pokerPlayersOrdered[1];
+		Assert.True(HandDone(manager));
+		Assert.Equal(2000, Money(manager));
+		Assert.Equal(1005, doc.GetTotalMoneyAmount());
+	}
+
+	[Fact]
+	public void AfterAFoldThePlayerAfterTheFolderActsNext()
+	{
+		UnityEngine.Random.seed = 1;
+		PokerManager manager = Scenes.PokerTable("Doc", "Kid");
+		manager.pokerPlayersOrdered.Reverse(0, 2);
+		PlayHand(manager, human => Choose(human, 2));
+		int fold = logs.IndexOf("FOLD");
+		Assert.StartsWith("Kid ", logs[fold + 1]);
 	}
 }

@@ -74,6 +74,18 @@ namespace UnityEngine
 			allComponents.Clear();
 		}
 
+		/// <summary>
+		/// Takes an object tree built inactive out of the scene and keeps it as a prefab: active, but with no
+		/// messages and not found, until Instantiate copies it into the scene.
+		/// </summary>
+		public static T Prefab<T>(T root) where T : Component
+		{
+			foreach (Component c in root.GetComponentsInChildren<Component>(true)) allComponents.Remove(c);
+			foreach (Transform t in root.GetComponentsInChildren<Transform>(true)) allObjects.Remove(t.gameObject);
+			root.gameObject.activeSelfFlag = true;
+			return root;
+		}
+
 		/// <summary>Holds these buttons (and axes, as "Name=value") for the next frame; the rest are released.</summary>
 		public static void Press(params string[] buttonsAndAxes) { Input.SetNextFrame(buttonsAndAxes); }
 
