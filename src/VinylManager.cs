@@ -22,7 +22,7 @@ public class VinylManager : SaveComponent {
 		RemoveAllUsedVinyls();
 		for(int i = 0; i < vinylSaveComponents.Length; i++){
 			VinylSaveComponent vinylSaveComponent = vinylSaveComponents[i];
-			vinylSaveComponent.Load();
+			vinylSaveComponent.Load(false);
 
 			// Spots beyond the number of remaining prefabs stay empty.
 			if(!vinylSaveComponent.HasBeenCollected() && vinyls.Count > 0){
