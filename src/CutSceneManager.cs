@@ -33,6 +33,16 @@ public class CutSceneManager : DispatchBehaviour
 	}
 
 	/// <summary>
+	/// For a cutscene that takes the player's input away; whoever listens for
+	/// "OnCutSceneManagerDone" gives it back.
+	/// </summary>
+	public void StartCutScene(Player player, bool hideUI)
+	{
+		player.GetComponent<PlayerInputComponent>().enabled = false;
+		StartCutScene(hideUI);
+	}
+
+	/// <summary>
 	/// Called by the running step when it has finished; any other step is ignored.
 	/// </summary>
 	public void OnStepFinished(CutSceneComponent step)

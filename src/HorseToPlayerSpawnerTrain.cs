@@ -14,7 +14,7 @@ public class HorseToPlayerSpawnerTrain : PlayerOnHorseSpawner
         customTriggerListener.AddEventListener(gameObject);
     }
     
-    public virtual void OnCutSceneManagerDone(CutSceneManager cutSceneManager)
+    public override void OnCutSceneManagerDone(CutSceneManager cutSceneManager)
     {
 	}
     

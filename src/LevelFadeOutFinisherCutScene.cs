@@ -46,7 +46,9 @@ public class LevelFadeOutFinisherCutScene : CutSceneComponent
 
 	public override void OnDeActivated()
 	{
-		// base.OnDeActivated is not called; the scene load is the only follow-up.
+		// base.OnDeActivated is not called; the level-end save and the scene load are the only
+		// follow-up.
+		this.GetComponent<LevelFinisher>().SaveData();
 		this.GetComponent<LevelFinisher>().DoLoadSceneWithDelay();
 	}
 }

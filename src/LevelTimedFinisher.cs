@@ -49,6 +49,7 @@ public class LevelTimedFinisher : CutSceneComponent
 
 	public override void OnDeActivated()
 	{
+		this.GetComponent<LevelFinisher>().SaveData();
 		this.GetComponent<LevelFinisher>().DoLoadSceneWithDelay();
 	}
 	

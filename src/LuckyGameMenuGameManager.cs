@@ -14,6 +14,9 @@ public class LuckyGameMenuGameManager : GameManager
 	
 	public override void OnStart()
 	{
+		// A level chosen on the level select poster ends here, so the next game's saves keep their
+		// own scenes.
+		GameSettings.IS_USING_LEVELSELECT = false;
 		SoundUtils.SetSoundVolumeToSavedValue(SoundType.BG);
 		SoundUtils.SetSoundVolumeToSavedValue(SoundType.FX);
 		// The menu music passes true, where the level managers pass false.

@@ -45,7 +45,7 @@ public class PlayerOnHorseSpawner : PlayerSpawner
         playerToSpawn.GetComponent<HorseRideComponent>().CancelIdleAnimations();
 	}
 		
-	public virtual void OnCutSceneManagerDone(CutSceneManager cutSceneManager)
+	public override void OnCutSceneManagerDone(CutSceneManager cutSceneManager)
 	{
 	}
 }

@@ -133,6 +133,15 @@ public class PlayerSpawner : MonoBehaviour
 		});
 	}
 
+	/// <summary>
+	/// The opening cutscene is over: control goes back to the player as in OnStart without one.
+	/// </summary>
+	public virtual void OnCutSceneManagerDone(CutSceneManager cutSceneManager)
+	{
+		Invoke("ShowUIDelayed", 0.2f);
+		playerToSpawn.GetComponent<PlayerInputComponent>().enabled = true;
+	}
+
     /// <summary>
     /// With a cutscene, input is left for the cutscene to restore.
     /// </summary>
