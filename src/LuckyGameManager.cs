@@ -10,7 +10,7 @@ using System.Linq;
 public class LuckyGameManager : GameManager
 {
     protected Player player;
-    public Animation2D villageTownText;
+    public VillageTownText villageTownText;
 
     private List<CheckPoint> checkPoints;
 	private DuckCompanion duckCompanion;
@@ -105,7 +105,6 @@ public class LuckyGameManager : GameManager
         	if (saveDataCollection.checkPointNumber == 1 || saveDataCollection.checkPointNumber == 0)
         	{
         		villageTownText.Show();
-				villageTownText.Play(false, false, false);
 				villageTownText.GetComponentInChildren<VillageSpraySound>().Play(true);
         	}
         }
