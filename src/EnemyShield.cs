@@ -47,7 +47,7 @@ public class EnemyShield : DispatchBehaviour
     private void DoFlip( int degrees, float flipTime )
     {
         // A new flip cancels an unfinished one so two rotations never fight over the collider.
-        iTween.StopByName( gameObject, "Flipping" );
+        iTween.StopByName( shieldCollider.gameObject, "Flipping" );
         iTween.RotateTo( shieldCollider.gameObject
             , new ITweenBuilder()
                 .SetLocal( true )

@@ -314,7 +314,7 @@ public class MinerBossEnemy : BossEnemy
     #region Onhits
     public override void OnHit(float onHitPositionY, int damage = 1)
     {
-        if(bossState != BossState.GoingInTunnel || bossState != BossState.GettingOutTunnel)
+        if(bossState != BossState.GoingInTunnel && bossState != BossState.GettingOutTunnel)
         {
             base.OnHit(onHitPositionY, damage);
         }

@@ -88,7 +88,7 @@ public class NormalSean : Enemy {
 		}
 	}
 	
-	public void OnDie() {
+	public override void OnDie() {
 		DispatchMessage("OnUnstuckKnife", null);
 		this.CancelInvoke("DoGrabBomb");
 		canBeHit = false;

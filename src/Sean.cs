@@ -51,6 +51,7 @@ public class Sean : BossEnemy {
 	
 	public override void OnDie() {
 		bossHealthBar.active = false;
+		SceneUtils.FindObjects<InvisibleWall>().ForEach(invisibleWall => invisibleWall.collider.enabled = false);
 		jillTheHorse.RunAway(jillRunawayTime);
 		List<Dynamite> dynamites = SceneUtils.FindObjects<Dynamite>();
 		// The index goes down and up in the update, so it stays at 0 and each pass removes the

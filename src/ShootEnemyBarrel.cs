@@ -40,7 +40,7 @@ public class ShootEnemyBarrel : Enemy
         shootComponent = GetComponentInChildren<EnemyShootComponent>();
         shootComponent.AddEventListener( gameObject );
         player = SceneUtils.FindObject<Player>();
-        SwitchState( State.IN_BARREL );
+        SwitchState( State.INACTIVE );
     }
 
     protected override void OnActivated()
@@ -153,6 +153,7 @@ public class ShootEnemyBarrel : Enemy
                 isBusy = true;
                 break;
         }
+        state = newState;
     }
 
     private void OnInBarrel()
@@ -182,10 +183,11 @@ public class ShootEnemyBarrel : Enemy
     }
 
     /// <summary>
-    /// Also requires the unlucky event, so reload callbacks are ignored before it.
+    /// With a luck trigger it also requires the unlucky event, so reload callbacks are ignored before
+    /// it.
     /// </summary>
     public override bool IsActivated()
     {
-        return base.IsActivated() && hasUnluckApplied;
+        return base.IsActivated() && ( hasUnluckApplied || luckTrigger == null );
     }
 }
