@@ -62,7 +62,7 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Stop(bool withChildren = true) { isPlaying = false; }
 	}
 
 	/// <summary>A clip of legacy animation or of sound; only its length matters here.</summary>
