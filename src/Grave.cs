@@ -45,7 +45,7 @@ public class Grave : VillageActionObject {
 		goldbarCarrier.OnGoldBarPickedUp();
 		goldbarCarrier.Save();
 		SceneUtils.FindObject<LuckyGameManager>().SaveCheckPoint(5);
-		GetComponent<SaveComponent>().Save();
+		GetComponent<GraveSaveComponent>().Save();
 	}
 
 	private void OnBurried() {

@@ -57,7 +57,7 @@ public class Jail : VillageActionObject {
 		goldbarCarrier.OnGoldBarPickedUp();
 		goldbarCarrier.Save();
 		SceneUtils.FindObject<LuckyGameManager>().SaveCheckPoint(0);
-		GetComponent<SaveComponent>().Save();
+		GetComponent<JailSaveComponent>().Save();
 		animation.Play();
 		
 	}
