@@ -122,10 +122,12 @@ public static class Prefabs
 		body.AddComponent<BodyContainer>();
 		List<string> names = new List<string> { "Standing-Idle-Cycle", "Standing-Talking", "Standing-KnifeThrow", "Standing-Rolling", "Standing-PlayingPiano", "DeathAnimation" };
 		foreach (string legs in Legs) foreach (string arms in Arms) names.Add(legs + arms);
-		foreach (string boss in Enum.GetNames(typeof(BossNames))) names.Add("Killing-" + boss);
-		Animations(body, names, "Standing-Idle", "Standing-KnifeThrow", "Standing-Rolling", "Standing-PlayingPiano", "DeathAnimation",
+		List<string> once = new List<string> { "Standing-Idle", "Standing-KnifeThrow", "Standing-Rolling", "Standing-PlayingPiano", "DeathAnimation",
 			"Standing-GunFlashFront", "Running-GunFlashFront", "Walking-GunFlashFront", "Ducking-GunFlashFront", "Jumping-GunFlashFront", "Falling-GunFlashFront",
-			"Standing-Reloading", "Running-Reloading", "Walking-Reloading", "Ducking-Reloading", "Jumping-Reloading", "Falling-Reloading");
+			"Standing-Reloading", "Running-Reloading", "Walking-Reloading", "Ducking-Reloading", "Jumping-Reloading", "Falling-Reloading" };
+		foreach (string boss in Enum.GetNames(typeof(BossNames))) once.Add("Killing-" + boss);
+		names.AddRange(once.GetRange(once.Count - Enum.GetNames(typeof(BossNames)).Length, Enum.GetNames(typeof(BossNames)).Length));
+		Animations(body, names, once.ToArray());
 		Make("Feet", body).transform.localPosition = new Vector3(0, -0.6f, 0);
 		GameObject arm = Make("RightArm", body);
 		GameObject bosses = Make("CarriedBosses", body);
@@ -164,7 +166,12 @@ public static class Prefabs
 		shells.luckyBulletShell = Thing("LuckyBulletShell");
 		blood.bloodDrop = Thing("BloodDrop").rigidbody;
 		go.AddComponent<ControllerRumbleComponent>();
-		go.AddComponent<DuckComponent>();
+		DuckComponent duck = go.AddComponent<DuckComponent>();
+		duck.knifeThrowTransform = duck.duckKnifeThrowTransform = arm.transform;
+		duck.dynamiteThrowTransform = duck.duckDynamiteThrowTransform = arm.transform;
+		GameObject muzzle = Make("ShotGunMuzzle", arm);
+		Animation("GunFlash", muzzle, false);
+		duck.shotGunShootTransform = duck.duckShotGunShootTransform = muzzle.transform;
 		go.AddComponent<BodyControl>();
 		go.AddComponent<JumpComponent>();
 		GameObject knife = Make("Knife");
