@@ -63,7 +63,10 @@ public class AnimationManager2D : MonoBehaviour
 	{
 		int frame = currentAnimation ? currentAnimation.GetCurrentFrame() : 0;
 		PlayAnimationByName(animationName, false, reversed);
-		currentAnimation.SetCurrentFrame(frame % currentAnimation.frames.Length);
+		int length = currentAnimation.frames.Length;
+		// A run that ended reversed is at -1, which wraps round to the last frame as one past the end
+		// wraps to the first.
+		currentAnimation.SetCurrentFrame((frame % length + length) % length);
 	}
 
 	/// <summary>

@@ -133,7 +133,12 @@ public class Player : DispatchBehaviour
 		//Cancel the respawn of the player.
 		CancelInvoke("OnRespawnPlayer");
 
-		SceneUtils.FindObject<DuckActionManager>().OnRolling();
+		// A scene without the duck companion (the town, whose ducks are village ducks, where the player can
+		// die at roulette) has no DuckActionManager.
+		DuckActionManager duckActionManager = SceneUtils.FindObject<DuckActionManager>();
+		if(duckActionManager) {
+			duckActionManager.OnRolling();
+		}
 
 		// OnDie can be called many times; the death sequence runs only once per life.
 		if(!isDead) {
