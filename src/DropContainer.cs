@@ -53,7 +53,9 @@ public class DropContainer : DispatchBehaviour
 
         LuckComponent luckComponent = SceneUtils.FindObject<PlayerLuckComponent>();
 
-        // Example: with max 10 and min 5, the coin count falls between 5 and 10.
+        // Meant to give between minGoldDropped and maxGoldDropped coins (5 to 10), but LuckUtil returns only
+        // LUCKY or UNLUCKY, never LOSE or NONE: the first branch never runs, so a drop is always
+        // minGoldDropped coins. Which roll should add a coin is not plain from the code, so it is left as is.
         for (int i = 0; i < maxGoldDropped; i++)
         {
             LuckTypes luckType = LuckUtil.AssertWhichLuckTypeWillBeApplied(luckComponent.GetLuck(), luckRatioUsed, true);
