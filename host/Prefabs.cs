@@ -158,7 +158,8 @@ public static class Prefabs
 		Animation("Splat", splats, false);
 		splats.AddComponent<BloodSplats>();
 		GameObject luck = Make("Luck", go);
-		Box(Make("LuckTrigger", luck), true).gameObject.AddComponent<LuckTriggerListener>();
+		Box(Make("LuckTrigger", luck), true).gameObject.AddComponent<LuckTriggerListener>().luckObjectsTypesApplicable =
+			new List<LuckObjectTypes> { LuckObjectTypes.ENEMY_BULLET };
 		luck.AddComponent<PlayerLuckComponent>();
 
 		BulletShellSpawner shells = go.AddComponent<BulletShellSpawner>();
@@ -248,6 +249,7 @@ public static class Prefabs
 		T bullet = go.AddComponent<T>();
 		bullet.normalBullet = Make("Normal", go).AddComponent<SpriteRenderer>();
 		bullet.luckyBullet = Make("Lucky", go).AddComponent<SpriteRenderer>();
+		bullet.luckyBullet.enabled = false;
 		return Engine.Prefab(bullet);
 	}
 
