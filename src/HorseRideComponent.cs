@@ -26,7 +26,9 @@ public class HorseRideComponent : MonoBehaviour
 	/// </summary>
 	public void OnJumpOnHorse(bool takesReins)
 	{
-		Transform seat = horse.GetHorseRideCollider().transform;
+		// Looked up here: the spawner seats the player from the level manager's Awake, before Horse.Start
+		// has found its seat, so GetHorseRideCollider would still be null.
+		Transform seat = horse.GetComponentInChildren<HorseRideCollider>().transform;
 		characterControl.StandStill();
 		transform.parent = seat;
 		transform.position = seat.position;
