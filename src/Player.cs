@@ -133,7 +133,12 @@ public class Player : DispatchBehaviour
 		//Cancel the respawn of the player.
 		CancelInvoke("OnRespawnPlayer");
 
-		SceneUtils.FindObject<DuckActionManager>().OnRolling();
+		// Levels without the duck exist (the spawner and the manager allow for them), so it is
+		// only knocked off when there is one.
+		DuckActionManager duckActionManager = SceneUtils.FindObject<DuckActionManager>();
+		if(duckActionManager) {
+			duckActionManager.OnRolling();
+		}
 
 		// OnDie can be called many times; the death sequence runs only once per life.
 		if(!isDead) {
