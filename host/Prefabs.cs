@@ -337,7 +337,7 @@ public static class Prefabs
 
 		ActionDisplay("PressActionDisplay", ui);
 		GameObject save = Make("SaveDisplay", ui);
-		save.AddComponent<SpriteRenderer>();
+		save.AddComponent<SpriteRenderer>().enabled = false;
 		save.AddComponent<SaveDisplay>();
 		PauseScreen pause = Make("PauseScreen", ui).AddComponent<PauseScreen>();
 		pause.pauseMenu = TypedMenu<LuckGamePauseMenu>("PauseMenu", pause.gameObject, MenuButtonType.STARTGAME, MenuButtonType.RESTART, MenuButtonType.EXIT);

@@ -22,6 +22,9 @@ public abstract class SceneTest : IDisposable
 	{
 		Engine.Reset(1);
 		GameSettings.CHOSEN_SAVE_SLOT = 1;
+		GameSettings.MAX_HEALTH = GameSettings.DEFAULT_HEALTH;
+		GameSettings.MAX_LIVES = GameSettings.DEFAULT_LIVES;
+		GameSettings.IS_USING_LEVELSELECT = false;
 		PlayerPrefs.File = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
 		PlayerPrefs.Reload();
 		Engine.Logged += (message, type) => logs.Add(message);

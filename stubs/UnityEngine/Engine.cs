@@ -62,6 +62,7 @@ namespace UnityEngine
 			Physics.Reset();
 			Random.seed = seed;
 			fixedTimeLeft = 0f;
+			Application.loadedLevelName = "";
 		}
 
 		private static void DestroyAll()
