@@ -272,8 +272,6 @@ namespace UnityEngine
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
 
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == this && i.method == methodName); }
 	}
 
 	/// <summary>Finds and calls a message by name on any access level, as Unity does.</summary>

@@ -11,7 +11,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
 		public bool isKinematic;
 		public bool useGravity = true;
@@ -54,7 +53,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>The world box: min and max corners.</summary>
-		public void GetBox(out Vector3 min, out Vector3 max)
+		internal void GetBox(out Vector3 min, out Vector3 max)
 		{
 			Vector3 c = transform.TransformPoint(center);
 			Vector3 s = Vector3.Scale(transform.lossyScale, size);
@@ -74,7 +73,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity;
 	}
 
 	public struct RaycastHit
@@ -113,11 +111,6 @@ namespace UnityEngine
 		{
 			var key = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
 			if (ignore) ignoredLayers.Add(key); else ignoredLayers.Remove(key);
-		}
-
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-		{
-			return ignoredLayers.Contains((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
 		}
 
 		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)

@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
 		public Material material { get { return ownMaterial; } set { ownMaterial = value; } }
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -80,7 +78,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		private float endTime = -1f;
 		private bool looping;
 
@@ -108,10 +105,7 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		private bool playing;
 		private float endTime;
 

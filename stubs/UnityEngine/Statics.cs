@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
@@ -89,8 +88,7 @@ namespace UnityEngine
 				string[] parts = line.Split('\t');
 				if (parts.Length != 3) continue;
 				string key = Unescape(parts[1]), text = Unescape(parts[2]);
-				values[key] = parts[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture)
-					: parts[0] == "f" ? float.Parse(text, CultureInfo.InvariantCulture) : (object)text;
+				values[key] = parts[0] == "f" ? float.Parse(text, CultureInfo.InvariantCulture) : (object)text;
 			}
 		}
 
@@ -100,8 +98,8 @@ namespace UnityEngine
 			StringBuilder text = new StringBuilder();
 			foreach (var pair in Values)
 			{
-				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+				string type = pair.Value is float ? "f" : "s";
+				string value = pair.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : (string)pair.Value;
 				text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
 			}
 			System.IO.File.WriteAllText(File, text.ToString());
@@ -125,14 +123,10 @@ namespace UnityEngine
 		}
 
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		/// <summary>The keys held now (for the host and tests; Unity has no such call).</summary>
 		public static IEnumerable<string> Keys { get { return Values.Keys.ToList(); } }
@@ -172,7 +166,6 @@ namespace UnityEngine
 		public static bool GetButtonDown(string name) { return now.ContainsKey(name) && !before.ContainsKey(name); }
 		public static bool GetButtonUp(string name) { return !now.ContainsKey(name) && before.ContainsKey(name); }
 		public static float GetAxis(string name) { return now.TryGetValue(name, out float v) ? v : 0f; }
-		public static float GetAxisRaw(string name) { return GetAxis(name); }
 		public static string[] GetJoystickNames() { return new string[0]; }
 	}
 

@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public Transform root { get { return parentTransform ? parentTransform.root : this; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Vector3 lossyScale
@@ -80,8 +79,6 @@ namespace UnityEngine
 			return new Vector3(s.x != 0 ? local.x / s.x : 0, s.y != 0 ? local.y / s.y : 0, s.z != 0 ? local.z / s.z : 0);
 		}
 
-		public void Translate(Vector3 translation) { position += rotation * translation; }
-
 		/// <summary>Rotates by euler degrees about the local axes.</summary>
 		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
 
@@ -97,11 +94,6 @@ namespace UnityEngine
 				if (current == null) return null;
 			}
 			return current;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray()) child.parent = null;
 		}
 	}
 
