@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using static Prefabs;
 
 /// <summary>
 /// The scenes the host makes, object by object, the way the game's scenes hold them. Each object tree is
@@ -8,9 +9,6 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	private static GameObject Make(string name, GameObject parent = null) { return Prefabs.Make(name, parent); }
-	private static TextMesh Text(string name, string text, GameObject parent) { return Prefabs.Text(name, text, parent); }
-	private static SoundObject Sound(string name, SoundType type, GameObject parent, bool loop = false) { return Prefabs.Sound(name, type, parent, loop); }
 
 	private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 	{
