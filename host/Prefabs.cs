@@ -116,7 +116,7 @@ public static class Prefabs
 	public static Player Player(string name = "Player")
 	{
 		GameObject go = Make(name);
-		Body(go);
+		Body(go, true);
 		Box(go);
 		GameObject body = Make("BodyContainer", go);
 		body.AddComponent<BodyContainer>();
@@ -128,7 +128,7 @@ public static class Prefabs
 		foreach (string boss in Enum.GetNames(typeof(BossNames))) once.Add("Killing-" + boss);
 		names.AddRange(once.GetRange(once.Count - Enum.GetNames(typeof(BossNames)).Length, Enum.GetNames(typeof(BossNames)).Length));
 		Animations(body, names, once.ToArray());
-		Make("Feet", body).transform.localPosition = new Vector3(0, -0.6f, 0);
+		Make("Feet", body).transform.localPosition = new Vector3(0, -0.45f, 0);
 		GameObject arm = Make("RightArm", body);
 		GameObject bosses = Make("CarriedBosses", body);
 		foreach (string boss in Enum.GetNames(typeof(BossNames))) Make(boss, bosses).SetActive(false);

@@ -43,6 +43,20 @@ public class CutSceneManager : DispatchBehaviour
 	}
 
 	/// <summary>
+	/// A cutscene whose object holds a trigger (the level's end, enabled once the way out is open) starts
+	/// when the player enters it, once, taking his input.
+	/// </summary>
+	void OnTriggerEnter(Collider coll)
+	{
+		Player player = coll.GetComponent<Player>();
+		if (player)
+		{
+			collider.enabled = false;
+			StartCutScene(player, true);
+		}
+	}
+
+	/// <summary>
 	/// Called by the running step when it has finished; any other step is ignored.
 	/// </summary>
 	public void OnStepFinished(CutSceneComponent step)

@@ -14,6 +14,8 @@ public class LuckGamePauseMenu : Menu
 		
 		switch(menuButtonType){
 			case MenuButtonType.EXIT:
+				// Time.timeScale carries across scene loads, as for RESTART below.
+				Time.timeScale=1;
 				Loader.LoadScene(Scene.MenuScene);
 			break;
 			case MenuButtonType.STARTGAME:

@@ -33,6 +33,7 @@ public class EnemyTests : SceneTest
 	private static Player Level()
 	{
 		Player p = Prefabs.Player();
+		p.rigidbody.useGravity = false;
 		foreach (Type border in new[] { typeof(PlayerAIActivationBorder), typeof(PlayerAIDeActivationBorder) })
 			Prefabs.Box(Make(border.Name, p.gameObject), true).gameObject.AddComponent(border);
 		foreach (float x in new[] { -1.5f, 1.5f }) Make("FlyPosition", p.transform.Find("FlyPositions").gameObject, x, 1.5f).AddComponent<FlyPosition>();

@@ -105,16 +105,30 @@ public class LevelTests : SceneTest
 		GameSettings.MAX_HEALTH = GameSettings.DEFAULT_HEALTH;
 	}
 
+	/// <summary>Wide ground whose top is 0.7 below the player's start.</summary>
+	private void Ground()
+	{
+		GameObject ground = Prefabs.Make("Ground", root);
+		(ground.transform.position, ground.transform.localScale) = (new Vector3(0, -1.2f, 0), new Vector3(1000, 1, 1));
+		Prefabs.Box(ground).gameObject.AddComponent<Ground>();
+	}
+
 	[Fact]
-	public void WithoutASaveTheOpeningCutScenePlaysAndHandsControlBack()
+	public void WithoutASaveTheOpeningCutScenePlaysAndHandsControlBackAndAJumpComesDown()
 	{
 		Setup(Scene.Mine);
+		Ground();
 		Step<WaitForTimeCutSceneComponent>(s => s.waitTime = 1f);
 		Begin();
 		SpriteRenderer heart = SceneUtils.FindObject<HeartContainer>().GetComponentInChildren<SpriteRenderer>();
 		Assert.False(first.collider.enabled || Input.enabled || heart.enabled || SceneUtils.FindObject<FollowCamera2D>().enabled);
 		Engine.Run(1.3f);
 		Assert.True(Input.enabled && heart.enabled);
+		Tap("Jump");
+		Engine.Run(0.5f);
+		Assert.True(player.transform.position.y > 1f);
+		Engine.Run(2f);
+		Assert.Equal(-0.2f, player.transform.position.y, 1);
 	}
 
 	[Fact]
@@ -390,14 +404,16 @@ public class LevelTests : SceneTest
 	}
 
 	[Fact]
-	public void EachLevelFinisherSavesTheStartOfTheNextSceneAndLoadsIt()
+	public void EnteringTheOpenedLevelEndStartsEachLevelFinisherOnceWhichSavesTheStartOfTheNextSceneAndLoadsIt()
 	{
 		for (int kind = 0; kind < 3; kind++)
 		{
 			Save(Scene.Mine, 1, 10);
 			Setup(Scene.Mine);
 			GameObject end = Prefabs.Make("EndCutScene", root);
-			CutSceneManager ending = end.AddComponent<CutSceneManager>();
+			Collider wayOut = Prefabs.Box(end, true);
+			wayOut.enabled = false;
+			end.AddComponent<CutSceneManager>();
 			end.AddComponent<LevelFinisher>().nextScene = Scene.Desert;
 			TriggerListener target = Target("Target");
 			CharacterControl control = player.GetCharacterControl();
@@ -406,9 +422,10 @@ public class LevelTests : SceneTest
 			else end.AddComponent<LevelTimedFinisher>().characterControl = control;
 			Begin();
 			player.SetCash(20);
-			ending.StartCutScene();
+			wayOut.enabled = true;
+			Touch(wayOut);
 			Engine.Run(1f);
-			Assert.False(Input.enabled);
+			Assert.False(Input.enabled || wayOut.enabled);
 			if (kind == 0)
 			{
 				Assert.True(player.transform.position.x > 1f);
@@ -454,6 +471,7 @@ public class LevelTests : SceneTest
 		Tap("Vertical=1");
 		Tap("menu_select");
 		Assert.Equal(new[] { "MenuScene" }, loadedScenes);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	private void OpeningCutScene()
@@ -498,9 +516,7 @@ public class LevelTests : SceneTest
 	{
 		Setup(Scene.Mine);
 		manager.isPauseDisabledInEditor = true;
-		GameObject ground = Prefabs.Make("Ground", root);
-		(ground.transform.position, ground.transform.localScale) = (new Vector3(0, -1.2f, 0), new Vector3(1000, 1, 1));
-		Prefabs.Box(ground).gameObject.AddComponent<Ground>();
+		Ground();
 		CharacterControl control = player.GetCharacterControl();
 		WeatherManager weather = Weather();
 		GameObject duelist = Prefabs.Make("Duelist", root);

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: rigidbodies moved by their velocity, colliders as boxes for Raycast, and the
-// ignore lists. There is no collision detection: the host sends OnTriggerEnter, OnCollisionEnter and the like.
+// Stand-in for the Unity engine: rigidbodies moved by their velocity (a solid box lands on the solid box below
+// it), colliders as boxes for Raycast, and the ignore lists. There is no other collision detection: the host
+// sends OnTriggerEnter, OnCollisionEnter and the like.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -96,15 +97,37 @@ namespace UnityEngine
 			ignoredPairs.Clear();
 		}
 
-		/// <summary>Moves every non-kinematic body by its velocity, after gravity.</summary>
+		/// <summary>
+		/// Moves every non-kinematic body by its velocity, after gravity. The one contact resolved: a body whose
+		/// own box is solid (not a trigger) stops on top of a solid box it falls onto.
+		/// </summary>
 		internal static void Simulate(float dt)
 		{
+			Collider[] solids = Engine.allComponents.OfType<Collider>().Where(c => c && c.enabled && !c.isTrigger && c.gameObject.activeInHierarchy).ToArray();
 			foreach (Rigidbody body in Engine.allComponents.OfType<Rigidbody>().ToArray())
 			{
 				if (!body || body.isKinematic || !body.gameObject.activeInHierarchy) continue;
 				if (body.useGravity) body.velocity += gravity * dt;
-				body.transform.position += body.velocity * dt;
+				Vector3 step = body.velocity * dt;
+				Collider own = body.GetComponent<Collider>();
+				if (step.y < 0 && own && own.enabled && !own.isTrigger) step.y = Fall(body, own, step.y, solids);
+				body.transform.position += step;
 			}
+		}
+
+		/// <summary>How far the body falls this step: to the top of the first solid box below it, where it stops.</summary>
+		private static float Fall(Rigidbody body, Collider own, float dy, Collider[] solids)
+		{
+			own.GetBox(out Vector3 min, out Vector3 max);
+			foreach (Collider c in solids)
+			{
+				if (c.attachedRigidbody == body || GetIgnoreCollision(own, c)) continue;
+				c.GetBox(out Vector3 cMin, out Vector3 cMax);
+				if (max.x <= cMin.x || min.x >= cMax.x || min.y < cMax.y - 1e-4f || min.y + dy > cMax.y) continue;
+				dy = cMax.y - min.y;
+				body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
+			}
+			return dy;
 		}
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
