@@ -44,8 +44,8 @@ public class DropContainer : DispatchBehaviour
 	}
 	
 	/// <summary>
-	/// Counts up to maxGoldDropped rolls. LOSE or NONE always drops a coin; any other result drops
-	/// one only while fewer than minGoldDropped have dropped.
+	/// Counts up to maxGoldDropped rolls. LUCKY always drops a coin; any other result drops one
+	/// only while fewer than minGoldDropped have dropped, so more luck drops more gold.
 	/// </summary>
 	public virtual void Drop()
 	{
@@ -53,14 +53,12 @@ public class DropContainer : DispatchBehaviour
 
         LuckComponent luckComponent = SceneUtils.FindObject<PlayerLuckComponent>();
 
-        // Meant to give between minGoldDropped and maxGoldDropped coins (5 to 10), but LuckUtil returns only
-        // LUCKY or UNLUCKY, never LOSE or NONE: the first branch never runs, so a drop is always
-        // minGoldDropped coins. Which roll should add a coin is not plain from the code, so it is left as is.
+        // Example: with max 10 and min 5, the coin count falls between 5 and 10.
         for (int i = 0; i < maxGoldDropped; i++)
         {
             LuckTypes luckType = LuckUtil.AssertWhichLuckTypeWillBeApplied(luckComponent.GetLuck(), luckRatioUsed, true);
            
-            if (luckType == LuckTypes.LOSE || luckType == LuckTypes.NONE)
+            if (luckType == LuckTypes.LUCKY)
             {
                 MoneyDrop moneyDropInstance = (MoneyDrop)Instantiate(moneyDrop, transform.position, Quaternion.identity);
                 moneyDropInstance.OnDrop();

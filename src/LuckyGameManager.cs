@@ -48,6 +48,12 @@ public class LuckyGameManager : GameManager
 		}
 		
 		duckCompanion = GetComponentInChildren<DuckCompanion>();
+
+		// The duck's DuckActionManager hears the player's OnRolling, which knocks a resting duck off.
+		if (duckCompanion)
+		{
+			player.GetComponent<CharacterControl>().AddEventListener(duckCompanion.gameObject);
+		}
 		
 		villageDuckCompanion = GetComponentInChildren<VillageDuckCompanion>();
 

@@ -98,6 +98,6 @@ public class MortonSharedCode : MonoBehaviour {
 
 	public void OnDie() {
 		isDead = true;
-		canShoot = false;
+		StopShootingAndReloading();
 	}
 }

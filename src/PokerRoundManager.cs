@@ -32,21 +32,23 @@ public class PokerRoundManager : DispatchBehaviour {
     }
 
     /// <summary>
-    /// A null winner means a draw. The all-in branch pays the all-in amount back to the winner from
-    /// the pot and splits the remaining pot evenly among the other players.
+    /// A null winner means a draw. The all-in branch pays the winner from the pot up to his all-in
+    /// amount for each player in the round, as a side pot, and splits what is left of the pot evenly
+    /// among the other players.
     /// </summary>
     public void OnGameDone(PokerPlayer winningPlayer) {
         if(winningPlayer) {
             if(winningPlayer.GetRoundInfo().IsGoingAllIn()) {
                 Logger.Log("player going all in and bet amount is : "+winningPlayer.GetRoundInfo().GetAllInAmount());
                 
-                pokerMoneyPot.DecrementTotalMoneyAmount(winningPlayer.GetRoundInfo().GetAllInAmount());
-                winningPlayer.IncrementTotalMoneyAmount(winningPlayer.GetRoundInfo().GetAllInAmount());
+                int sidePot = Mathf.Min(pokerMoneyPot.GetTotalPokerChipsValue(), winningPlayer.GetRoundInfo().GetAllInAmount() * pokerPlayersInRound.Count);
+                pokerMoneyPot.DecrementTotalMoneyAmount(sidePot);
+                winningPlayer.IncrementTotalMoneyAmount(sidePot);
 
                 foreach(PokerPlayer pokerPlayer in pokerPlayersInRound) {
                     if(pokerPlayer!=winningPlayer) {
                         // Integer division drops any remainder. The pot value is read again on
-                        // each pass after the all-in amount was taken out, and with only the
+                        // each pass after the side pot was taken out, and with only the
                         // winner left in the round the divisor is zero.
                         pokerPlayer.IncrementTotalMoneyAmount(pokerMoneyPot.GetTotalPokerChipsValue() / (pokerPlayersInRound.Count-1));
                     }

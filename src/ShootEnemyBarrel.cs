@@ -97,6 +97,8 @@ public class ShootEnemyBarrel : Enemy
         if (hasUnluckApplied || luckTrigger == null)
         {
             iTween.StopByName(gameObject, "Outside");
+            // Stopping the move ends it, so the switch below and later activations are not refused.
+            isBusy = false;
             shootComponent.RemoveEventListener( gameObject );
             shootComponent.StopShootingAndReloading();
             SwitchState(State.INACTIVE);

@@ -320,6 +320,9 @@ public class BossTests : SceneTest
 		Assert.True(son.IsDead());
 		Assert.Equal(MortonActionType.RageMode, manager.GetCurrentActionType());
 		Assert.Equal(rage.newFirePower, rage.mortonGun.firePower);
+		Hit(morton, 3);
+		Engine.Run(5f);
+		Assert.Equal(0, Count<EnemyBullet>());
 	}
 
 	[Fact]

@@ -185,7 +185,7 @@ public class EnemyTests : SceneTest
 	}
 
 	[Fact]
-	public void TheBarrelEnemyStaysInUntilAnUnluckyRollThenPopsOutToShootHidesToReloadAndDiesWithItsBarrel()
+	public void TheBarrelEnemyStaysInUntilAnUnluckyRollThenPopsOutToShootHidesToReloadOrSleepAndDiesWithItsBarrel()
 	{
 		Player p = Level();
 		ShootEnemyBarrel enemy = BarrelEnemy(5);
@@ -201,7 +201,12 @@ public class EnemyTests : SceneTest
 
 		p.GetComponentInChildren<LuckComponent>().SetLuck(0);
 		Roll();
-		Engine.Run(0.6f);
+		Engine.Run(0.2f);
+		Border<PlayerAIDeActivationBorder>(p, enemy.transform.parent);
+		Engine.Run(1f);
+		Assert.Equal((0f, 0), (enemy.transform.position.y, Count<EnemyBullet>()));
+		Border<PlayerAIActivationBorder>(p, enemy.transform.parent);
+		Engine.Run(1.1f);
 		Assert.Equal(1.5f, enemy.transform.position.y, 2);
 		Assert.Equal((true, 1), (enemy.collider.enabled, Count<EnemyBullet>()));
 		Assert.False(ShotAt(p, enemy.transform.parent));
@@ -472,7 +477,8 @@ public class EnemyTests : SceneTest
 		Transform feet = Make("Feet", go, 0, -0.3f).transform;
 		GameObject actions = Make("Actions", go);
 		Type[] types = { typeof(DuckFlyIdle), typeof(DuckFlyRandomly), typeof(DuckRest), typeof(DuckConfuse), typeof(DuckAttack), typeof(DuckRetrieve), typeof(DuckRetrieveLuckCharm) };
-		int[] priorities = { 0, 0, 1, 2, 3, 2, 2 };
+		// REST no higher than FLYIDLE: a roll switches a resting duck to idle flight without forcing it.
+		int[] priorities = { 0, 0, 0, 2, 3, 2, 2 };
 		for (int i = 0; i < types.Length; i++)
 		{
 			DuckAction action = (DuckAction)actions.AddComponent(types[i]);
@@ -501,11 +507,18 @@ public class EnemyTests : SceneTest
 	}
 
 	[Fact]
-	public void TheDuckFliesIdleToThePlayerRestsOnTheShoulderAndFliesRandomlyEachActionHandingOverToTheNext()
+	public void TheDuckFliesIdleToThePlayerRestsOnTheShoulderUntilARollAndFliesRandomlyEachActionHandingOverToTheNext()
 	{
 		Player p = Level();
 		DuckActionManager duck = Duck(2.5f, 0);
+		GameObject game = Make("Game");
+		game.AddComponent<LuckyGameManager>().backgroundMusics = new List<SoundObject>();
+		game.AddComponent<PlayerSpawner>();
+		Prefabs.Box(Make("CheckPoint", Make("CheckPoints", Make("Level", game))), true).gameObject.AddComponent<CheckPoint>().checkPointNumber = 1;
+		Prefabs.Box(Make("Ground", game, 0, -1f)).gameObject.AddComponent<Ground>().transform.localScale = new Vector3(1000, 1, 1);
 		duck.gameObject.SetActive(true);
+		p.transform.parent = duck.transform.parent = game.transform;
+		game.SetActive(true);
 		Engine.Step();
 		Assert.Equal(DuckActionType.FLYIDLE, Doing(duck));
 		Until(() => Doing(duck) != DuckActionType.FLYIDLE);
@@ -517,6 +530,10 @@ public class EnemyTests : SceneTest
 		Engine.Run(2.9f);
 		Assert.Equal(DuckActionType.REST, Doing(duck));
 		Engine.Run(0.2f);
+		Assert.Equal((null, DuckActionType.FLYIDLE), (duck.transform.parent, Doing(duck)));
+		duck.GetComponent<DuckCompanion>().SwitchDuckAction(DuckActionType.REST);
+		Until(() => duck.transform.parent == p.GetShoulder());
+		Tap("Roll");
 		Assert.Equal((null, DuckActionType.FLYIDLE), (duck.transform.parent, Doing(duck)));
 		duck.GetComponent<DuckCompanion>().SwitchDuckAction(DuckActionType.FLYRANDOMLY);
 		Until(() => p.GetComponentsInChildren<FlyPosition>().Any(f => Vector3.Distance(f.transform.position, duck.transform.position) < 0.3f));
