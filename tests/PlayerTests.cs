@@ -537,9 +537,10 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
-	public void AKilledEnemyDropsItsLootFromItsDropContainer()
+	public void AKilledEnemyDropsItsLootFromItsDropContainerEveryLuckyRollAddingACoin()
 	{
 		Level();
+		Tap("FullLuckActivate");
 		Target enemy = Enemy(new Vector3(3, 0, 0), 1);
 		Tap("Shoot");
 		Touch(Assert.Single(All<PlayerBullet>()), enemy.collider);
@@ -547,7 +548,7 @@ public class PlayerTests : SceneTest
 		Assert.Empty(All<MoneyDrop>());
 		Engine.Run(1f);
 		Assert.False(enemy);
-		Assert.InRange(All<MoneyDrop>().Count, 5, 10);
+		Assert.Equal(10, All<MoneyDrop>().Count);
 		Assert.Single(All<LuckyPickup>());
 		Assert.Single(All<HeartDrop>());
 		Assert.Single(All<LifeDrop>());

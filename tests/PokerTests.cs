@@ -109,6 +109,20 @@ public class PokerTests : SceneTest
 	}
 
 	[Fact]
+	public void AnAllInWinnerTakesUpToHisAllInFromEachPlayerInTheRound()
+	{
+		PokerManager manager = Scenes.PokerTable("Doc");
+		Engine.Step();
+		PokerPlayer you = manager.pokerPlayersOrdered[0], doc = manager.pokerPlayersOrdered[1];
+		PokerRoundManager round = manager.GetComponentInChildren<PokerRoundManager>();
+		you.FillUpBetAmountTo(1000);
+		doc.FillUpBetAmountTo(40);
+		round.MoveAllMoney();
+		round.OnGameDone(you);
+		Assert.Equal((1040, 960), (you.GetTotalMoneyAmount(), doc.GetTotalMoneyAmount()));
+	}
+
+	[Fact]
 	public void AfterAFoldThePlayerAfterTheFolderActsNext()
 	{
 		UnityEngine.Random.seed = 1;
