@@ -4,7 +4,7 @@ public static class ListUtils
 {
 	/// <summary>
 	/// The item after the given one, the first after the last. An item not in the list gives the
-	/// first item (PokerRoundManager passes a player that has just folded out of the list).
+	/// first item.
 	/// </summary>
 	public static T NextTo<T>(List<T> list, T item)
 	{

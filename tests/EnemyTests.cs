@@ -576,18 +576,26 @@ public class EnemyTests : SceneTest
 	}
 
 	[Fact]
-	public void TheDuckAttacksAWakingFlyingEnemyKillingItOnTouchThenRests()
+	public void AWakingFlyingEnemyPatrolsUntilAsleepAndTheDuckAttacksItKillingItOnTouchThenRests()
 	{
 		Player p = Level();
 		DuckActionManager duck = Duck(-1.5f, 1);
 		duck.gameObject.SetActive(true);
 		AttackingFlyingEnemy bird = Enemy<AttackingFlyingEnemy>("Bird", 4);
 		bird.transform.position = new Vector3(4, 3, 0);
+		FlyPatrolComponent patrol = bird.gameObject.AddComponent<FlyPatrolComponent>();
+		(patrol.leftPartolBorder, patrol.rightPatrolBorder) = (Make("Left", null, 2, 3).transform, Make("Right", null, 6, 3).transform);
+		bird.GetComponent<BodyControl>().moveSpeed = 0.05f;
 		bird.gameObject.SetActive(true);
 		Engine.Step(2);
 		Border<PlayerAIActivationBorder>(p, bird);
 		Engine.Run(0.55f);
 		Assert.Equal(DuckActionType.ATTACK, Doing(duck));
+		Assert.True(bird.transform.position.x > 4.05f);
+		Border<PlayerAIDeActivationBorder>(p, bird);
+		float asleepAt = bird.transform.position.x;
+		Engine.Step(3);
+		Assert.Equal(asleepAt, bird.transform.position.x);
 		Until(() => Vector3.Distance(duck.transform.position, bird.transform.position) < 0.5f);
 		duck.SendMessage("OnTriggerEnter", p.collider);
 		Assert.False(bird.IsDead());
