@@ -25,7 +25,8 @@ public class ShootEnemyBarrel : Enemy
     private LuckTrigger luckTrigger;
     private bool hasUnluckApplied;
     /// <summary>
-    /// True while a move tween runs; SwitchState is ignored until the tween callback clears it.
+    /// True while a move tween runs; SwitchState is ignored until the tween callback, or the sleep
+    /// that stops the move, clears it.
     /// </summary>
     private bool isBusy;
 

@@ -271,7 +271,7 @@ public class BossTests : SceneTest
 	}
 
 	[Fact]
-	public void MortonsActionsHandOverHisSonCoversHimAndTheSonsDeathSendsMortonIntoRage()
+	public void MortonsActionsHandOverHisSonCoversHimTheSonsDeathSendsMortonIntoRageAndHisOwnDeathStopsHisGun()
 	{
 		Player();
 		GameObject sonObject = Body("Son", null, "Running", "Idle", "Reloading", "Shooting", "GunFlash", "Push", "Death");
