@@ -31,13 +31,12 @@ public class CameraZoomCutSceneComponent : CutSceneComponent {
 	}
 
 	public override void OnActivated () {
-		// Shaking is blocked during the zoom; on the instant-zoom path it is not turned back on
-		// here.
+		// Shaking is blocked during the zoom and turned back on when the zoom is done.
 		SceneUtils.FindObject<CameraShaker>().canShakeCamera = false;
 		// A zero or negative zoomInTime applies the size at once instead of tweening.
 		if (this.zoomInTime <= 0) {
 			this.cameraToUse2D.orthographicSize = this.zoomSize;	
-			Invoke("DeActivate", this.zoomTimeout);
+			this.OnCameraZoomDone();
 		} else {
 			iTween.ValueTo(this.gameObject, new ITweenBuilder()
 				.SetFromAndTo(this.cameraToUse2D.orthographicSize, this.zoomSize)

@@ -30,6 +30,7 @@ public class ChangeWeatherCutSceneComponent : CutSceneComponent {
 			if (this.loopForEver) {
 				this.weatherIndex = 0;
 				SceneUtils.FindObject<WeatherManager>().SwitchWeather(this.weatherTypes[this.weatherIndex]);
+				this.weatherIndex++;
 				Invoke("ChangeWeather", this.weatherChangeTimeout);
 			} else {
 				this.DeActivate();

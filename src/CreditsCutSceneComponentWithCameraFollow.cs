@@ -6,7 +6,7 @@ public class CreditsCutSceneComponentWithCameraFollow : CreditsCutSceneComponent
 	public Transform objectToFollow;
 
 	/// <summary>
-	/// Skipped when no camera is set, but OnDeActivated still expects one.
+	/// Skipped when no camera is set, as is OnDeActivated's reset.
 	/// </summary>
 	public void FixedUpdate () {
 		if (this.followingCamera && this.isActivated) {
@@ -18,7 +18,9 @@ public class CreditsCutSceneComponentWithCameraFollow : CreditsCutSceneComponent
 
 	public override void OnDeActivated () {
 		// Puts the camera back at its local origin before the base hides the credits.
-		this.followingCamera.transform.localPosition = Vector3.zero;
+		if (this.followingCamera) {
+			this.followingCamera.transform.localPosition = Vector3.zero;
+		}
 		base.OnDeActivated();
 	}
 }

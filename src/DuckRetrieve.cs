@@ -33,23 +33,19 @@ public class DuckRetrieve : DuckAction
         }
         else
         {
-            if (Vector3.Distance(dropPoint.position, transform.position) > closeToTargetDistance)
+            float distance = Vector3.Distance(dropPoint.position, transform.position);
+            if (distance > closeToTargetDistance && distance <= maximumDistanceFromTarget)
             {
                 //if farther away than minimum flydistance
                 duckBodyControl.MoveKinematic(dropPoint.position);
-                // Past the maximum distance the delivery is abandoned in idle flight while the
-                // item is still held.
-                if (Vector3.Distance(dropPoint.position, transform.position) > maximumDistanceFromTarget)
-                {
-                    FinishAction(DuckActionType.FLYIDLE);
-                }
             }
             else
             {
                 if (flyTarget)
                 {
                     // The item is released, and physics, gravity and its normal collider are
-                    // turned back on so it falls at the drop point.
+                    // turned back on so it falls at the drop point, or where the duck is when the
+                    // player got farther away than the maximum distance.
                     flyTarget.transform.parent = null;
                     flyTarget.rigidbody.isKinematic = false;
                     flyTarget.rigidbody.useGravity = true;
@@ -70,8 +66,8 @@ public class DuckRetrieve : DuckAction
                 }
                 duckBodyControl.ResetMoveSpeed();
 
-                //end of attacking
-                FinishAction(DuckActionType.REST);
+                //end of attacking, or of a delivery abandoned in idle flight
+                FinishAction(distance > closeToTargetDistance ? DuckActionType.FLYIDLE : DuckActionType.REST);
             }
         }
     }

@@ -26,6 +26,7 @@ public class GoldBarCollectedDisplay : MonoBehaviour {
 		goldBarContent.active=true;
 		goldBarContent.transform.Find("Goldbar").GetComponent<Animation2D>().Play(false,false,false);
 		amountOfGoldBarsOutput.text=amountofGoldBarsCollected+string.Empty;
+		CancelInvoke("Hide");
 		Invoke("Hide",displayTime);
 	}
 	

@@ -38,7 +38,7 @@ public class LuckFlasher : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each flash schedules its own StopFlash, which resets the colour to white and hides the
+	/// Each flash restarts the timeout of StopFlash, which resets the colour to white and hides the
 	/// sprites.
 	/// </summary>
 	public void DoFlash(Color flashColor){
@@ -46,6 +46,7 @@ public class LuckFlasher : MonoBehaviour
 			luckFlashes[i].color=flashColor;
 			luckFlashes[i].enabled=true;
 		}
+		CancelInvoke("StopFlash");
 		Invoke("StopFlash",flashTimeout);
 	}
 	

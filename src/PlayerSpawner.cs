@@ -31,8 +31,8 @@ public class PlayerSpawner : MonoBehaviour
 		playerToSpawn = SceneUtils.FindObject<Player> ();
         
         // && binds tighter than ||, so the cutscene runs with no checkpoint or at checkpoint 1,
-        // and only when usesCutScene is set. Without usesCutScene and with a null checkpoint, the
-        // else branch throws.
+        // and only when usesCutScene is set. LoadDataAndCheckPoint falls back to checkpoint 1, so
+        // the checkpoint is null only in a level that has no checkpoint 1.
         if (usesCutScene && !savedCheckPoint || (usesCutScene && savedCheckPoint.checkPointNumber == 1) )
 		{
 			if (savedCheckPoint)

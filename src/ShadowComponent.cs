@@ -17,11 +17,11 @@ public class ShadowComponent : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A shadow offset pointing downward is shrunk to unit length, so the shadow never drifts more
-	/// than one unit below.
+	/// A shadow offset pointing downward and longer than one unit is shrunk to unit length, so the
+	/// shadow never drifts more than one unit below.
 	/// </summary>
 	public void SetShadowDistance (Vector3 shadowDistance) {
-		if (shadowDistance.y < 0) {
+		if (shadowDistance.y < 0 && shadowDistance.magnitude > 1) {
 			shadowDistance.Normalize();
 		}
 		SetShadowPosition(this.transform.position + shadowDistance);

@@ -139,7 +139,9 @@ public class SpecialItemComponent : MonoBehaviour {
 	public void OnShieldPickedUp (GameObject shieldGameObject) {
 		if (this.currentSpecialItem == SpecialItemTypes.NONE) {
 			SceneUtils.FindObject<ShieldDisplay>().Show();
-			this.onPickupSound.Play(true);
+			if (this.onPickupSound) {
+				this.onPickupSound.Play(true);
+			}
 			this.currentSpecialItem = SpecialItemTypes.SHIELD;
 			Destroy(shieldGameObject);
 		}
@@ -148,7 +150,9 @@ public class SpecialItemComponent : MonoBehaviour {
 	public void OnDynamitePickedUp (GameObject dynamiteGameObject) {
 		if (this.currentSpecialItem == SpecialItemTypes.NONE) {
 			SceneUtils.FindObject<DynamiteDisplay>().Show();
-			this.onPickupSound.Play(true);
+			if (this.onPickupSound) {
+				this.onPickupSound.Play(true);
+			}
 			this.currentSpecialItem = SpecialItemTypes.DYNAMITE;
 			Destroy(dynamiteGameObject);
 		}
@@ -160,7 +164,9 @@ public class SpecialItemComponent : MonoBehaviour {
 	public void OnShotGunPickedUp (GameObject shotGunGameObject) {
 		if (this.currentSpecialItem == SpecialItemTypes.NONE) {
 			SceneUtils.FindObject<ShotGunDisplay>().Show();
-			this.onPickupSound.Play(true);
+			if (this.onPickupSound) {
+				this.onPickupSound.Play(true);
+			}
 			this.shotGun.Reset();
 			this.currentSpecialItem = SpecialItemTypes.SHOTGUN;
 			this.shotGunSprite.enabled = true;

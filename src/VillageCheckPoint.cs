@@ -1,19 +1,22 @@
 using UnityEngine;
 
 /// <summary>
-/// Saves on every entry: the trigger turns off on entry and back on when the player leaves.
+/// Saves on every entry: the trigger turns off on entry and back on when the player leaves. It
+/// stays enabled, as a disabled trigger would never hear the player leave.
 /// </summary>
 public class VillageCheckPoint : CheckPoint
 {
+    private bool isPlayerInside;
+
     public override void OnTriggerEnter (Collider coll)
 	{
 		Player player = coll.gameObject.GetComponent<Player>();
 		
-		if (player != null)
+		if (player != null && !isPlayerInside)
 		{
 			DispatchMessage("SaveCheckPoint", checkPointNumber);	
     
-            collider.enabled = false;
+            isPlayerInside = true;
 		}
 	}
 	
@@ -23,7 +26,7 @@ public class VillageCheckPoint : CheckPoint
 		
 		if (player != null)
 		{
-			collider.enabled = true;
+			isPlayerInside = false;
 		}
 	}
 }

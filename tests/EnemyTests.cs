@@ -622,6 +622,14 @@ public class EnemyTests : SceneTest
 		Until(() => Doing(duck) == DuckActionType.REST);
 		Assert.Equal((null, true), (item.transform.parent, item.rigidbody.useGravity));
 		Assert.Equal(p.GetDropPoint().position.x, item.transform.position.x, 0.3f);
+		item = (DuckItem)Object.Instantiate(Loot<DuckItem>("Item", false), new Vector3(-2.5f, 0, 0), Quaternion.identity);
+		item.dropForce = Vector2.zero;
+		item.OnDrop();
+		Until(() => Vector3.Distance(duck.transform.position, item.transform.position) < 0.2f);
+		duck.SendMessage("OnTriggerEnter", item.collider);
+		p.transform.position = new Vector3(20, 0, 0);
+		Engine.Step(2);
+		Assert.Equal((null, true, DuckActionType.FLYIDLE), (item.transform.parent, item.rigidbody.useGravity, Doing(duck)));
 
 		LuckCharm charm = Loot<LuckCharm>("LuckCharm", false);
 		charm.normalCollider = Prefabs.Box(charm.gameObject);

@@ -72,9 +72,10 @@ public class LevelTests : SceneTest
 		SaveUtils.SaveGame(new SaveDataCollection { sceneName = scene, checkPointNumber = checkPoint, cash = cash, cashAtStartOfLevel = cash, livesLeft = lives });
 	}
 
+	/// <summary>As the physics does, a disabled trigger hears nothing.</summary>
 	private void Touch(Component trigger, string message = "OnTriggerEnter")
 	{
-		trigger.SendMessage(message, player.collider);
+		if (!trigger.collider || trigger.collider.enabled) trigger.SendMessage(message, player.collider);
 	}
 
 	private T Saved<T>(string name, GameObject go = null) where T : SaveComponent
@@ -158,9 +159,10 @@ public class LevelTests : SceneTest
 
 		Touch(three);
 		Assert.Equal(3, SaveUtils.LoadData().checkPointNumber);
-		Assert.False(three.collider.enabled);
 		Touch(three, "OnTriggerExit");
-		Assert.True(three.collider.enabled);
+		SaveUtils.ResetLevelCheckPoint();
+		Touch(three);
+		Assert.Equal(3, SaveUtils.LoadData().checkPointNumber);
 	}
 
 	[Fact]
