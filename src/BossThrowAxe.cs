@@ -38,9 +38,9 @@ public class BossThrowAxe : EnemyBullet {
 			// otherwise; the int cast makes this test true only when the x component has size 1 or
 			// more.
 			if ((int)Mathf.Abs(transform.right.x) > 0) {
-				renderer.transform.Rotate(new Vector3(0, 0, renderer.transform.rotation.z + rotationSpeed * transform.right.x));
+				renderer.transform.Rotate(new Vector3(0, 0, rotationSpeed * transform.right.x));
 			} else {
-				renderer.transform.Rotate(new Vector3(0, 0, renderer.transform.rotation.z + rotationSpeed * transform.right.y));
+				renderer.transform.Rotate(new Vector3(0, 0, rotationSpeed * transform.right.y));
 			}
 		}
 	}

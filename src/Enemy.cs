@@ -158,12 +158,15 @@ public abstract class Enemy : DispatchBehaviour
     }
 
     /// <summary>
-    /// Knife hits spawn one extra blood burst on top of the one ShowBlood spawns; bloodSpawner is
-    /// not null-checked here.
+    /// Knife hits spawn one extra blood burst on top of the one ShowBlood spawns, when there is a
+    /// blood spawner.
     /// </summary>
     public virtual void OnKnifeHit( float onHitPositionY, int damage = 1 )
     {
-        bloodSpawner.SpawnBlood();
+        if ( bloodSpawner )
+        {
+            bloodSpawner.SpawnBlood();
+        }
         OnHit( onHitPositionY, damage );
     }
 

@@ -14,7 +14,7 @@ public class EnemyDynamite : Dynamite {
 	public virtual void OnPlayerHit(Player player) {
 		if (!hasHitPlayer) {
 			hasHitPlayer = true;
-			player.OnHit(player.transform.position.y, 1);
+			player.OnHit(transform.position.y, 1);
 		}
 	}
 

@@ -47,9 +47,8 @@ public class EnemyJumpComponent : JumpComponent
     {
         if (jumpState == JumpState.INAIR)
         {
-            // FALLING is set while vertical velocity is still positive, so it marks the first
-            // physics step after INAIR, not the top of the arc.
-            if (rigidbody.velocity.y > 0)
+            // FALLING is set once the vertical velocity turns downward: the top of the arc.
+            if (rigidbody.velocity.y < 0)
             {
                 jumpState = JumpState.FALLING;
                 DispatchMessage("OnFalling");

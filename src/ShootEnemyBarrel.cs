@@ -112,7 +112,7 @@ public class ShootEnemyBarrel : Enemy
     public void OnUnLuckTriggered()
     {
         hasUnluckApplied = true;
-        if ( state == State.INACTIVE )
+        if ( state == State.INACTIVE && IsActivated() )
         {
             OnActivated();
         }

@@ -205,6 +205,9 @@ public class EnemyTests : SceneTest
 		Border<PlayerAIDeActivationBorder>(p, enemy.transform.parent);
 		Engine.Run(1f);
 		Assert.Equal((0f, 0), (enemy.transform.position.y, Count<EnemyBullet>()));
+		Roll();
+		Engine.Run(1f);
+		Assert.Equal((0f, 0), (enemy.transform.position.y, Count<EnemyBullet>()));
 		Border<PlayerAIActivationBorder>(p, enemy.transform.parent);
 		Engine.Run(1.1f);
 		Assert.Equal(1.5f, enemy.transform.position.y, 2);

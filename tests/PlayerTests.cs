@@ -87,14 +87,14 @@ public class PlayerTests : SceneTest
 		return item;
 	}
 
-	/// <summary>An enemy with blood, a vital point and loot: coins (5 to 10), a point of luck, a heart and a life.</summary>
-	private static Target Enemy(Vector3 position, int health)
+	/// <summary>An enemy with blood (unless told not), a vital point and loot: coins (5 to 10), a point of luck, a heart and a life.</summary>
+	private static Target Enemy(Vector3 position, int health, bool blood = true)
 	{
 		GameObject go = Make("Enemy");
 		Prefabs.Body(go);
 		Prefabs.Box(go);
 		Make("VitalPoint", Make("BodyContainer", go));
-		Make("Blood", go).AddComponent<BloodSpawner>().bloodDrop = Prefabs.Thing("BloodDrop").rigidbody;
+		if (blood) Make("Blood", go).AddComponent<BloodSpawner>().bloodDrop = Prefabs.Thing("BloodDrop").rigidbody;
 		DropContainer loot = Make("Loot", go).AddComponent<DropContainer>();
 		loot.moneyDrop = Item<MoneyDrop>("Coin", prefab: true);
 		loot.luckyPickup = Item<LuckyPickup>("LuckyPickup", prefab: true);
@@ -286,7 +286,7 @@ public class PlayerTests : SceneTest
 	public void TheKnifeFliesFurtherWhenHeldSticksAndIsPickedUpAgain()
 	{
 		Level();
-		Target enemy = Enemy(new Vector3(5, 0, 0), 1);
+		Target enemy = Enemy(new Vector3(5, 0, 0), 1, blood: false);
 		Renderer icon = Ui("KnifeDisplay/knife");
 		Engine.Press("ThrowKnife");
 		Engine.Run(0.6f);
