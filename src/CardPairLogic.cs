@@ -4,7 +4,7 @@ public class CardPairLogic  {
   
     /// <summary>
     /// The order matters: two pair and full house read the of-a-kind results already in the list,
-    /// and the straight-flush check reads the flush and straight added before it.
+    /// and the straight-flush check reads the flush added before it.
     /// </summary>
     public static List<CardPair> GetPairsWithDuplicates(PokerCard[] pokerCards) {
         List<CardPair> pair = new List<CardPair>();
@@ -13,7 +13,7 @@ public class CardPairLogic  {
         AddToPair(pair, FindFullHouse(pair));            
         AddToPair(pair, FindFlush(pokerCards));          
         AddToPair(pair, FindStraight(pokerCards));       
-        AddToPair(pair, FindStraightOrRoyalFlush(pair));
+        AddToPair(pair, FindStraightOrRoyalFlush(pair, pokerCards));
         return pair;
     }
 
@@ -35,7 +35,8 @@ public class CardPairLogic  {
     /// Finds the straight or royal flush. Can only called from GetPairsWithDuplicates
     /// </summary>
     /// <param name="sourcePairs">Source pairs.</param>
-    private static CardPair FindStraightOrRoyalFlush(List<CardPair> sourcePairs) {
+    /// <param name="pokerCards">The cards; the straight must lie within one suit.</param>
+    private static CardPair FindStraightOrRoyalFlush(List<CardPair> sourcePairs, PokerCard[] pokerCards) {
         CardPair straightOrRoyalFlush = new CardPair();
         bool isFlush = false;
         bool isStraightRoyal = false;
@@ -45,7 +46,8 @@ public class CardPairLogic  {
             }
         }
         if (isFlush) {
-            foreach (CardPair sourcePair in sourcePairs) {
+            foreach (Suits suit in System.Enum.GetValues(typeof(Suits))) {
+                CardPair sourcePair = FindStraight(System.Array.FindAll(pokerCards, pokerCard => pokerCard.suit == suit));
                 if (sourcePair.pairType == PairTypes.STRAIGHT) {
                     straightOrRoyalFlush.cardWithSameRank = sourcePair.cardWithSameRank;
                     straightOrRoyalFlush.pokerCardRanks = sourcePair.pokerCardRanks;
@@ -161,14 +163,20 @@ public class CardPairLogic  {
 
         foreach (CardPair sourcePair in sourcePairs) {
             if (sourcePair.pairType == PairTypes.ONE_PAIR) {
-                // The highest pair is kept. The last three of a kind in the list is used.
+                // The highest pair is kept. Of two threes of a kind, the higher is used and the
+                // lower serves as the pair (seven cards then hold no other pair).
                 if (!pair.exists || (pair.exists && (int)sourcePair.highestPokerCardRank > (int)pair.highestPokerCardRank)) {
                     pair = sourcePair;
                     pair.exists = true;
                 }
             }   
             if (sourcePair.pairType == PairTypes.THREE_OF_A_KIND) {
-                threeOfAKind = sourcePair;
+                if (threeOfAKind.exists && (int)threeOfAKind.highestPokerCardRank > (int)sourcePair.highestPokerCardRank) {
+                    pair = sourcePair;
+                } else {
+                    pair = threeOfAKind.exists ? threeOfAKind : pair;
+                    threeOfAKind = sourcePair;
+                }
             }
         }
         if (pair.exists && threeOfAKind.exists) {

@@ -262,8 +262,7 @@ public class CardPairLogicTest : MonoBehaviour {
     }
 
     /// <summary>
-    /// This checks for a STRAIGHT entry, not STRAIGHT_FLUSH, so it passes with the same cards as
-    /// TestStraight.
+    /// The cards share the default suit, so the straight up to eight is a straight flush.
     /// </summary>
     private void TestStraightFlush() {
         bool testPassed = false;
@@ -271,7 +270,7 @@ public class CardPairLogicTest : MonoBehaviour {
         List<CardPair> cardPairs = CardPairLogic.GetPairsWithDuplicates(pokerCards);
         
         foreach(CardPair cardPair in cardPairs) {
-            if(cardPair.pairType == PairTypes.STRAIGHT && cardPair.pokerCardRanks.Contains(PokerCardRanks.Eight)) {
+            if(cardPair.pairType == PairTypes.STRAIGHT_FLUSH && cardPair.pokerCardRanks.Contains(PokerCardRanks.Eight)) {
                 testPassed = true;
             }     
         }

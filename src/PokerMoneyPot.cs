@@ -37,8 +37,9 @@ public class PokerMoneyPot : MonoBehaviour {
 
 	public void ClearPokerChips() {
 		// The chips go with their parent object, so CreatePokerChipsParent must run again before
-		// chips are moved here. The chips list is not cleared.
+		// chips are moved here.
 		Destroy (pokerChipsParent.gameObject);
+		this.pokerChips.Clear();
 		this.totalMoneyAmount = 0;
 		moneyInPotOutput.text = "$" + totalMoneyAmount;
 	}

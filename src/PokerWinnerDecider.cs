@@ -77,7 +77,8 @@ public class PokerWinnerDecider  {
 
     /// <summary>
     /// Compares pokerCardRanks from index 4 down to 0 and stops at the first index with a single
-    /// top player. Each best pair needs five ranks.
+    /// top player; a player below the top at an index is out of the later ones and of the cards in
+    /// hand. Each best pair needs five ranks.
     /// </summary>
     private static PokerPlayer DecideWinnerByRankRecusive(List<PokerPlayer> drawPlayers, PairTypes pairTypeOnDraw) {
         int currentCardIndex = 4;
@@ -88,6 +89,8 @@ public class PokerWinnerDecider  {
             if (winnerPlayer) {
                 break;
             }
+            int cardIndex = i;
+            drawPlayers = drawPlayers.FindAll(drawPlayer => !drawPlayers.Exists(otherPlayer => otherPlayer.GetBestPair().pokerCardRanks[cardIndex] > drawPlayer.GetBestPair().pokerCardRanks[cardIndex]));
         }
         if (!winnerPlayer) {
             winnerPlayer = DecideWinnerBasedOnCardsInHand(drawPlayers, pairTypeOnDraw);
@@ -126,6 +129,8 @@ public class PokerWinnerDecider  {
             }
         }
         if (!winnerPlayer) {
+            // Only the players sharing the top score go on to the cards in hand.
+            drawPlayers = drawPlayers.FindAll(drawPlayer => drawPlayer.GetBestPair().cumulativeScore == highestCumulativeScore);
             winnerPlayer = DecideWinnerBasedOnCardsInHand(drawPlayers, pairTypeOnDraw);
         }
         return winnerPlayer;

@@ -97,6 +97,38 @@ public class PokerTests : SceneTest
 		Assert.Contains(5, manager.pokerPlayersOrdered.Select(p => p.GetChipsValue()));
 	}
 
+	/// <summary>Cards written as rank and suit, "Ah 9c".</summary>
+	private static PokerCard[] Cards(string cards)
+	{
+		return cards.Split(' ').Select(card => new PokerCard { rank = (PokerCardRanks)("23456789TJQKA".IndexOf(card[0]) + 2), suit = (Suits)"cdhs".IndexOf(card[1]) }).ToArray();
+	}
+
+	private static CardPair Best(string cards) { return PokerWinnerDecider.ChooseBestCardPair(CardPairLogic.GetPairsWithDuplicates(Cards(cards))); }
+
+	[Fact]
+	public void HandsAreScoredFromTheirSevenCardsAndATieIsBrokenOnlyAmongThePlayersSharingTheTopScore()
+	{
+		Assert.Equal(PairTypes.FLUSH, Best("2h 5h 9h Ah Kh 3c 4c").pairType);
+		Assert.Equal(PairTypes.STRAIGHT_FLUSH, Best("2h 5h 3h Ah 4h Kc Qc").pairType);
+		CardPair fullHouse = Best("7h 7d 7c 9h 9d 9s Kc");
+		Assert.Equal((PairTypes.FULLHOUSE, PokerCardRanks.Nine, PokerCardRanks.Seven), (fullHouse.pairType, fullHouse.fullHouseFirstRank, fullHouse.fullHouseSecondRank));
+
+		List<PokerPlayer> players = PokerWinnerTestHelper.CreatePokerPlayers(3, Engine.Prefab(Scenes.PokerPlayer("PokerPlayerPrefab", null, null, true)));
+		PokerPlayer Showdown(string table, params string[] hands)
+		{
+			for (int i = 0; i < players.Count; i++)
+			{
+				PokerCard[] hand = Cards(hands[i]);
+				players[i].SetCards(hand[0], hand[1]);
+				players[i].SetBestPair(Best(hands[i] + " " + table));
+			}
+			return new PokerManager().DecideWinningPlayer(players);
+		}
+		// Two pairs of nines against a pair of fives with an ace, then two straights to nine against one to eight with an ace.
+		Assert.Same(players[0], Showdown("9s 5d 7h Jc 3d", "9h Kc", "9d Qc", "Ac 5c"));
+		Assert.Same(players[0], Showdown("5h 6d 7c 8s Kd", "9h Qc", "9d Jc", "4h Ac"));
+	}
+
 	[Fact]
 	public void AFoldLeavingOnePlayerGivesHimThePotAtOnce()
 	{
@@ -120,6 +152,16 @@ public class PokerTests : SceneTest
 		round.MoveAllMoney();
 		round.OnGameDone(you);
 		Assert.Equal((1040, 960), (you.GetTotalMoneyAmount(), doc.GetTotalMoneyAmount()));
+	}
+
+	[Fact]
+	public void ABetAboveTheMoneyLeftPaysOnlyTheGapWhileTheGapCanBePaid()
+	{
+		PokerManager manager = Scenes.PokerTable("Doc");
+		Engine.Step();
+		PokerPlayer doc = manager.pokerPlayersOrdered[1];
+		doc.FillUpBetAmountTo(995);
+		Assert.Equal((995, 5, false), (doc.GetChipsValue(), doc.GetTotalMoneyAmount(), doc.GetRoundInfo().IsGoingAllIn()));
 	}
 
 	[Fact]
