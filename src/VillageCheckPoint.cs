@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Saves on every entry: the trigger turns off on entry and back on when the player leaves. It
-/// stays enabled, as a disabled trigger would never hear the player leave.
+/// Saves on every entry, once per visit until the player leaves. The trigger stays enabled, as a
+/// disabled trigger would never hear the player leave.
 /// </summary>
 public class VillageCheckPoint : CheckPoint
 {
