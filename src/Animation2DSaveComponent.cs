@@ -20,19 +20,19 @@ public class Animation2DSaveComponent : SaveComponent {
 	}	
 	
 	public override void Load (bool loadTmpData = false) {
-		Animation2D animationToSave = GetComponent<Animation2D>();
-		int indexOfTheFrameToSave = animationToSave.GetCurrentFrame();
+		Animation2D animationToLoad = GetComponent<Animation2D>();
+		int indexOfTheFrameToLoad = animationToLoad.GetCurrentFrame();
 	
 		string[] splittedData = LoadDataSplitted();
 		if(splittedData.Length > 0)  {
 			try {
-				indexOfTheFrameToSave = System.Convert.ToInt32(splittedData[0]);
+				indexOfTheFrameToLoad = System.Convert.ToInt32(splittedData[0]);
 			} catch (System.FormatException) {
 				Logger.Log("probably empty string!");
 			}
 			
 		}
 		
-		animationToSave.SetCurrentFrame(indexOfTheFrameToSave);
+		animationToLoad.SetCurrentFrame(indexOfTheFrameToLoad);
 	}
 }
