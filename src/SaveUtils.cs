@@ -111,9 +111,7 @@ public class SaveUtils {
 	}
 
 	public static int LoadGoldBarsCollected(){
-		int goldBars = 0;
-		goldBars += FindAllSavedObjectsWithObjectName ("GoldBar").Count;
-		return goldBars;
+		return FindAllSavedObjectsWithObjectName ("GoldBar").Count;
 	}
 
 	public static SaveDataCollection ParseSavedDataFromSlot(int slotNumber){
@@ -169,8 +167,7 @@ public class SaveUtils {
 	}
 
 	public static string LoadAllCollectedVinyls(){
-		string vinylDatum = PlayerPrefs.GetString (GameSettings.GetFullSaveNameAndVinyls ());
-		return vinylDatum;
+		return PlayerPrefs.GetString (GameSettings.GetFullSaveNameAndVinyls ());
 	}
 
 	public static void SaveAllCollectedVinyls(string value){
@@ -204,8 +201,7 @@ public class SaveUtils {
 	}
 
 	public static string LoadFullDataForSavedObjects(int number, string objectName){
-		string objectsReceived = PlayerPrefs.GetString (GameSettings.GetFullNameSavedObjects (number, objectName));
-		return objectsReceived;
+		return PlayerPrefs.GetString (GameSettings.GetFullNameSavedObjects (number, objectName));
 	}
 
     /// <summary>
