@@ -13,7 +13,7 @@ public class SpriteSaveComponent : SaveComponent {
 	
 	public override void Load (bool loadTmpData = false) {
 		SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-		string[] splittedData = LoadDataSplitted();;
+		string[] splittedData = LoadDataSplitted();
 		if(splittedData.Length > 0 && splittedData[0] == true + string.Empty) {
 			sprite.enabled = true;
 		}
