@@ -11,11 +11,11 @@ public class Grave : VillageActionObject {
 
 	public UnderTaker underTaker;
 	public int goldBarsRewarded = 1;
-	private GoldBarCarrier goldbarCarrier;
+	private GoldBarCarrier goldBarCarrier;
 
 	public void Awake() {
 		underTaker.AddEventListener(gameObject);
-		goldbarCarrier = GetComponent<GoldBarCarrier>();
+		goldBarCarrier = GetComponent<GoldBarCarrier>();
 
 		// Only villagers that exist at Awake are registered, and they receive both dispatch
 		// messages.
@@ -42,8 +42,8 @@ public class Grave : VillageActionObject {
 		collider.enabled = false;
 		
 		SceneUtils.FindObject<Player>().IncrementGoldBarsCollected(goldBarsRewarded);
-		goldbarCarrier.OnGoldBarPickedUp();
-		goldbarCarrier.Save();
+		goldBarCarrier.OnGoldBarPickedUp();
+		goldBarCarrier.Save();
 		SceneUtils.FindObject<LuckyGameManager>().SaveCheckPoint(5);
 		GetComponent<GraveSaveComponent>().Save();
 	}

@@ -14,7 +14,7 @@ public class Jail : VillageActionObject {
 	public GameObject bossInJail;
 	public bool isUsed = true;
 
-	private GoldBarCarrier goldbarCarrier;
+	private GoldBarCarrier goldBarCarrier;
 
 	public void Awake() {
 		SceneUtils.FindObjects<Villager>().ForEach(delegate(Villager villager) {
@@ -23,7 +23,7 @@ public class Jail : VillageActionObject {
 	}
 
 	void Start () {
-		goldbarCarrier = GetComponent<GoldBarCarrier>();
+		goldBarCarrier = GetComponent<GoldBarCarrier>();
 		// Player is actually still walking to the jail, but we still want to display some nice animations,
 		//  Doing it a delayed fix this issue pretty simply.
 		if(isUsed)
@@ -54,8 +54,8 @@ public class Jail : VillageActionObject {
 		// leave the trigger.
 		OnCannotDoAction(characterControl.GetComponent<PlayerVilageObjectActionComponent>());
 		SceneUtils.FindObject<Player>().IncrementGoldBarsCollected(goldBarsRewarded);
-		goldbarCarrier.OnGoldBarPickedUp();
-		goldbarCarrier.Save();
+		goldBarCarrier.OnGoldBarPickedUp();
+		goldBarCarrier.Save();
 		SceneUtils.FindObject<LuckyGameManager>().SaveCheckPoint(0);
 		GetComponent<JailSaveComponent>().Save();
 		animation.Play();
