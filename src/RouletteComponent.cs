@@ -15,7 +15,7 @@ public class RouletteComponent : VillageActionObject
 	/// Counts loaded bullets; it also indexes the next bullet slot in fakeBulletDisplay.
 	/// </summary>
 	private int bulletsIntoChamber = 0;
-	private int currentCharacterControl = 0;
+	private int currentCharacterIndex = 0;
 	private Player player;
 	private BloodSpawner specialBloodSpawner;
 	private bool playerCanShoot;
@@ -78,7 +78,7 @@ public class RouletteComponent : VillageActionObject
 	{
 		// Each round goes: reload pose, show the new bullet, fade, spin the cylinder, then shoot.
 		fakeBulletDisplay.active = true;
-		characterControls[currentCharacterControl].GetAnimationManager().PlayAnimationByName("Standing-Reloading", false, false);
+		characterControls[currentCharacterIndex].GetAnimationManager().PlayAnimationByName("Standing-Reloading", false, false);
 		Invoke("OnBulletLoaded", 0.2f);
 	}
 
@@ -101,7 +101,7 @@ public class RouletteComponent : VillageActionObject
 
 	private void FadeOutBulletAndSpinChamber()
 	{
-		characterControls[currentCharacterControl].GetAnimationManager().PlayAnimationByName("Standing-GunToHead", false, false);
+		characterControls[currentCharacterIndex].GetAnimationManager().PlayAnimationByName("Standing-GunToHead", false, false);
 		foreach (UIBullet bullet in fakeBulletDisplay.bullets)
 		{
 			if (bullet.active)
@@ -121,7 +121,7 @@ public class RouletteComponent : VillageActionObject
 		// turns, so it ends where it started anyway.
 		fakeBulletDisplay.transform.rotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, 0.0f));
 
-		if (characterControls[currentCharacterControl].GetComponent<Player>())
+		if (characterControls[currentCharacterIndex].GetComponent<Player>())
 		{
 			SceneUtils.FindObject<PressActionDisplay>().Show("Shoot!", false);
 			playerCanShoot = true;
@@ -142,7 +142,7 @@ public class RouletteComponent : VillageActionObject
 		// turn; otherwise the reverse.
 		if(luckFactor == LuckTypes.UNLUCKY)
 		{
-			if (characterControls[currentCharacterControl].GetComponent<Player>())
+			if (characterControls[currentCharacterIndex].GetComponent<Player>())
 			{
 				KillPlayer();
 			}
@@ -153,7 +153,7 @@ public class RouletteComponent : VillageActionObject
 		}
 		else
 		{
-			if (characterControls[currentCharacterControl].GetComponent<Player>())
+			if (characterControls[currentCharacterIndex].GetComponent<Player>())
 			{
 				NoOneDies();
 			}
@@ -202,16 +202,16 @@ public class RouletteComponent : VillageActionObject
 
 	private void ContinueRoulette()
 	{
-		characterControls[currentCharacterControl].GetAnimationManager().PlayAnimationByNameReversed("Standing-GunToHead");
+		characterControls[currentCharacterIndex].GetAnimationManager().PlayAnimationByNameReversed("Standing-GunToHead");
 		// Wraps to 0 after the last character, so turns go round the array.
-		currentCharacterControl++;
-		if (currentCharacterControl >= characterControls.Length)
+		currentCharacterIndex++;
+		if (currentCharacterIndex >= characterControls.Length)
 		{
-			currentCharacterControl = 0;
+			currentCharacterIndex = 0;
 		}
 		// A bullet is added only when the turn comes back to the first character, up to 5 in all;
 		// after that the cylinder is only spun.
-		if (currentCharacterControl == 0 && bulletsIntoChamber < 5)
+		if (currentCharacterIndex == 0 && bulletsIntoChamber < 5)
 		{
 			Invoke("LoadBulletIntoChamber", 1f);
 		}
