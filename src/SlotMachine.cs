@@ -15,7 +15,7 @@ public class SlotMachine : MonoBehaviour {
     public List<SlotItem> slotSprites;
     public List<SlotItem> wonSlotItems;
     private List<SlotMachineWheel> slotMachineWheels;
-    private int currentSlotMachineIndex;
+    private int currentWheelIndex;
     private TextMesh outputMesh;
 
     public int goldPayout = 20;
@@ -44,9 +44,9 @@ public class SlotMachine : MonoBehaviour {
     public void OnStartSlotMachine(int luck) {
         LetPlayerPayIfNotPaidYet();
         // If the player cannot afford cashRequired, isPaid stays false and no wheel stops.
-        if (isPaid && currentSlotMachineIndex < slotMachineWheels.Count) {
-            slotMachineWheels[currentSlotMachineIndex].OnStop(luck);
-            currentSlotMachineIndex++;
+        if (isPaid && currentWheelIndex < slotMachineWheels.Count) {
+            slotMachineWheels[currentWheelIndex].OnStop(luck);
+            currentWheelIndex++;
         }
     }
 
@@ -133,7 +133,7 @@ public class SlotMachine : MonoBehaviour {
         outputMesh.text = "come play!";
         wonSlotItems = new List<SlotItem>();
 		slotMachineWheels.ForEach(slotMachineWheel => slotMachineWheel.Reset(slotSprites));
-        currentSlotMachineIndex = 0;
+        currentWheelIndex = 0;
         Debug.Log("reset");
 	}
 
