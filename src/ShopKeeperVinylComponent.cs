@@ -37,8 +37,8 @@ public class ShopKeeperVinylComponent : SaveComponent {
 					// items unchanged.
 					if(i < splittedBools.Length){
 						// Any value other than "False" counts as true.
-						bool wasBought = splittedBools[i] == "False" ? false : true;
-						shopItems[i].SetStillAvailable(wasBought);
+						bool isStillAvailable = splittedBools[i] == "False" ? false : true;
+						shopItems[i].SetStillAvailable(isStillAvailable);
 					}
 				}
 			}
