@@ -123,9 +123,9 @@ public class VillageDuckCompanion : DispatchBehaviour {
     /// </summary>
     private void OnArrivedAtTarget()
     {
-        DuckSitPosition targetPosition = target.gameObject.GetComponent<DuckSitPosition>();
+        DuckSitPosition sitPosition = target.gameObject.GetComponent<DuckSitPosition>();
 
-        if (targetPosition)
+        if (sitPosition)
         {
             SwitchState(DuckState.SITTING_ON_SITPOSITION);
             return;
