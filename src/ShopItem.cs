@@ -30,14 +30,14 @@ public class ShopItem : DispatchBehaviour {
 	/// the offer.
 	/// </summary>
 	void OnTriggerEnter (Collider coll) {
-		PlayerShopComponent playerShopComponent = coll.gameObject.GetComponent<PlayerShopComponent>() as PlayerShopComponent;
+		PlayerShopComponent playerShopComponent = coll.gameObject.GetComponent<PlayerShopComponent>();
 		if (playerShopComponent) {
 			playerShopComponent.CanShop(this);
 		}
 	}
 
 	void OnTriggerExit (Collider coll) {
-		PlayerShopComponent playerShopComponent = coll.gameObject.GetComponent<PlayerShopComponent>() as PlayerShopComponent;
+		PlayerShopComponent playerShopComponent = coll.gameObject.GetComponent<PlayerShopComponent>();
 		if (playerShopComponent) {
 			playerShopComponent.CannotShop();
 		}
