@@ -16,7 +16,7 @@ public class GoldBarsSpawner : MonoBehaviour {
 		// With 5 collected bars, positions 0 to 4 are used, so the list needs at least as many
 		// entries.
 		for(int i = 0; i < SaveUtils.LoadGoldBarsCollected(); i++) {
-			GoldBar newGoldBar = (GoldBar) Instantiate(goldBarPrefab, goldBarPositions[i].position, Quaternion.identity);
+			Instantiate(goldBarPrefab, goldBarPositions[i].position, Quaternion.identity);
 		}
 	}
 }
