@@ -138,8 +138,7 @@ public class Sherrif : Villager {
 	
 	public void SetSherrifState(string sherrifStateString){
 		// Enum.Parse throws if the saved string is not a SherrifState name.
-		SherrifState sherrifState = (SherrifState)System.Enum.Parse(typeof(SherrifState), sherrifStateString);
-		this.sherrifState = sherrifState;
+		sherrifState = (SherrifState)System.Enum.Parse(typeof(SherrifState), sherrifStateString);
 		// Delayed so the animation manager is ready before the saved pose is applied.
 		Invoke("OnSavedStateSet", 0.5f);
 		
