@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class ThrowEnemyArc : ThrowEnemyUpDown
 {
-    private Camera usedCameraTemporary;
+    private Camera screenCamera;
 
     public override void Awake()
     {
         base.Awake();
-        usedCameraTemporary = SceneUtils.FindObject<CameraShaker>().camera;
+        screenCamera = SceneUtils.FindObject<CameraShaker>().camera;
     }
 
     public override void DoThrow()
@@ -32,7 +32,7 @@ public class ThrowEnemyArc : ThrowEnemyUpDown
         // Throws only while the enemy is visible to the camera, so off-screen enemies do not rain
         // axes.
         if ( IsActivated() &&
-            TransformUtils.IsInScreen( usedCameraTemporary, transform ) )
+            TransformUtils.IsInScreen( screenCamera, transform ) )
         {
             GetComponent<AITurnComponent>().TurnToPlayer();
             ThrowItemInArc item = ( ThrowItemInArc )Instantiate( throwItemPrefab, throwTransform.position, Quaternion.identity );
