@@ -40,7 +40,7 @@ public class PatrolComponent : MonoBehaviour
 		if (isPatroling)
 		{	
             // direction is computed but not used by the movement below.
-            Vector2 direction =	(Vector2)MathUtils.CalculateDirection(transform.position, currentBorderTargetPosition);
+            Vector2 direction =	MathUtils.CalculateDirection(transform.position, currentBorderTargetPosition);
 
             if (isMovingToRightBorder)
 			{
