@@ -139,7 +139,7 @@ public class DuckActionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true if the current action doesn't have a lower priority than the action we want to switch to.
+    /// Returns true unless the current action is still active and cannot be interrupted or has a higher priority than the action we want to switch to.
     /// </summary>
     /// <param name="newDuckAction"></param>
     /// <returns></returns>
