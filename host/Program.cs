@@ -26,8 +26,8 @@ public static class Program
 		List<string> lines = new List<string>();
 		foreach (UnityEngine.Object item in UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
 		{
-			TextMesh text = (TextMesh)item;
-			if (text.text.Length > 0) lines.Add((text.color == Color.yellow ? "> " : "  ") + text.text);
+			TextMesh mesh = (TextMesh)item;
+			if (mesh.text.Length > 0) lines.Add((mesh.color == Color.yellow ? "> " : "  ") + mesh.text);
 		}
 		return lines.Count == 0 ? "" : "--\n" + string.Join("\n", lines);
 	}
