@@ -126,11 +126,11 @@ namespace UnityEngine
 			foreach (Component c in source.components)
 			{
 				if (c is Transform || !c) continue;
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
-				copy.AttachComponent(cc);
-				Engine.allComponents.Add(cc);
-				if (c is Behaviour b) ((Behaviour)cc).SetEnabledSilently(b.enabled);
-				map[c] = cc;
+				Component componentCopy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.AttachComponent(componentCopy);
+				Engine.allComponents.Add(componentCopy);
+				if (c is Behaviour b) ((Behaviour)componentCopy).SetEnabledSilently(b.enabled);
+				map[c] = componentCopy;
 			}
 			foreach (Transform child in source.transform.children) CopyTree(child.gameObject, copy.transform, map);
 			return copy;
