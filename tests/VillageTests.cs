@@ -135,16 +135,16 @@ public class VillageTests : SceneTest
 		go.AddComponent<SheriffSaveComponent>().objectName = "Sheriff";
 
 		GameObject saved = Make("WantedPosterSave", level);
-		GameObject wall = Trigger("WantedPoster", saved);
-		GameObject sounds = Make("Sounds", wall);
+		GameObject posterObject = Trigger("WantedPoster", saved);
+		GameObject sounds = Make("Sounds", posterObject);
 		Prefabs.Sound("TakePoster", SoundType.FX, sounds);
 		Prefabs.Sound("TurnPoster", SoundType.FX, sounds);
-		poster = wall.AddComponent<WantedPoster>();
-		poster.bigWantedPoster = Make("BigPoster", wall);
+		poster = posterObject.AddComponent<WantedPoster>();
+		poster.bigWantedPoster = Make("BigPoster", posterObject);
 		poster.bigWantedPoster.SetActive(false);
 		poster.wantedPosterInUI = Make("PosterInUI", level).AddComponent<SpriteRenderer>();
 		poster.wantedPosterInUI.enabled = false;
-		wall.collider.enabled = false;
+		posterObject.collider.enabled = false;
 		saved.AddComponent<WantedPosterStateSaveComponent>().objectName = "WantedPoster";
 		return sheriff;
 	}
