@@ -106,9 +106,9 @@ public class CardPairLogic  {
         for (int i = ranks.Count - 2; i > -1; i--) {
             int leftCardInValue = ranks.Values[i + 1];
             int rightCardInValue = ranks.Values[i];
-            int cardValueDistrance = Mathf.Abs(leftCardInValue - rightCardInValue);
+            int cardValueDistance = Mathf.Abs(leftCardInValue - rightCardInValue);
  
-            if (cardValueDistrance == 1) {
+            if (cardValueDistance == 1) {
                 straightSum++;
                 straight.pokerCardRanks.Add(ranks.Keys[i + 1]);
                 if (straightSum == 4) {
