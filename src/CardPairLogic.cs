@@ -7,26 +7,26 @@ public class CardPairLogic  {
     /// and the straight-flush check reads the flush added before it.
     /// </summary>
     public static List<CardPair> GetPairsWithDuplicates(PokerCard[] pokerCards) {
-        List<CardPair> pair = new List<CardPair>();
-        AddRangeToPair(pair, FindOfAKindPairs(pokerCards));
-        AddToPair(pair, FindTwoPair(pair));           
-        AddToPair(pair, FindFullHouse(pair));            
-        AddToPair(pair, FindFlush(pokerCards));          
-        AddToPair(pair, FindStraight(pokerCards));       
-        AddToPair(pair, FindStraightOrRoyalFlush(pair, pokerCards));
-        return pair;
+        List<CardPair> pairs = new List<CardPair>();
+        AddRangeToPairs(pairs, FindOfAKindPairs(pokerCards));
+        AddToPairs(pairs, FindTwoPair(pairs));           
+        AddToPairs(pairs, FindFullHouse(pairs));            
+        AddToPairs(pairs, FindFlush(pokerCards));          
+        AddToPairs(pairs, FindStraight(pokerCards));       
+        AddToPairs(pairs, FindStraightOrRoyalFlush(pairs, pokerCards));
+        return pairs;
     }
 
-    private static void AddRangeToPair(List<CardPair> pair, List<CardPair> newPairs) {
-        newPairs.ForEach(newPair => AddToPair(pair, newPair));
+    private static void AddRangeToPairs(List<CardPair> pairs, List<CardPair> newPairs) {
+        newPairs.ForEach(newPair => AddToPairs(pairs, newPair));
     }
 
     /// <summary>
     /// Placeholder results with exists false are dropped.
     /// </summary>
-    private static void AddToPair(List<CardPair> pair, CardPair newPair) {
+    private static void AddToPairs(List<CardPair> pairs, CardPair newPair) {
         if (newPair.exists) {
-            pair.Add(newPair);
+            pairs.Add(newPair);
         }
     }
 
