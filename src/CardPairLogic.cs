@@ -67,7 +67,7 @@ public class CardPairLogic  {
             }
             return straightOrRoyalFlush;
         }
-        return new CardPair(); ;
+        return new CardPair();
     }
 
  
@@ -125,7 +125,7 @@ public class CardPairLogic  {
                 straight.pokerCardRanks.Clear();
             }
         }
-        return new CardPair(); ;
+        return new CardPair();
     }
 
 
@@ -154,7 +154,7 @@ public class CardPairLogic  {
                 return flush;
             }
         }
-        return new CardPair(); ;
+        return new CardPair();
     }
 
     private static CardPair FindFullHouse(List<CardPair> sourcePairs) {
@@ -194,7 +194,7 @@ public class CardPairLogic  {
             
             return fullHouse;
         }
-        return new CardPair(); ;
+        return new CardPair();
     }
 
 
