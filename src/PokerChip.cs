@@ -24,13 +24,13 @@ public class PokerChip : MonoBehaviour {
 		return this.pokerChipType;
 	}
 
-	public void MoveTo(PokerMoneyPot pokerMoneyContainer) {
-		transform.parent = pokerMoneyContainer.GetPokerChipsParent ();
+	public void MoveTo(PokerMoneyPot pokerMoneyPot) {
+		transform.parent = pokerMoneyPot.GetPokerChipsParent ();
 		// The chip is reparented first, so the local zero position puts it at the pot's chips
 		// parent.
 		iTween.MoveTo (gameObject, new ITweenBuilder ().SetPosition (Vector3.zero).SetLocal (true).SetTime (1f).Build());
 		// The pot's total goes up at once, before the tween ends.
-		pokerMoneyContainer.AddPokerChip (this);
+		pokerMoneyPot.AddPokerChip (this);
 	}
 
 }
