@@ -9,7 +9,7 @@ public class PokerWinnerDecider  {
     /// </summary>
     public static CardPair ChooseBestCardPair(List<CardPair> cardPairs) {
         CardPair bestPair = new CardPair();
-        int lastBestRankInInt = int.MinValue;
+        int bestPairTypeInInt = int.MinValue;
         foreach (CardPair cardPair in cardPairs) {
             if ((cardPair.pairType == PairTypes.HIGH_CARD && bestPair.pairType == PairTypes.HIGH_CARD) ||
                 (cardPair.pairType == PairTypes.ONE_PAIR && bestPair.pairType == PairTypes.ONE_PAIR) ||
@@ -17,13 +17,13 @@ public class PokerWinnerDecider  {
                 (cardPair.pairType == PairTypes.THREE_OF_A_KIND && bestPair.pairType == PairTypes.THREE_OF_A_KIND)) {
                 if ((int)cardPair.highestPokerCardRank > (int)bestPair.highestPokerCardRank) {
                     bestPair = cardPair;
-                    lastBestRankInInt = (int)cardPair.pairType;                
+                    bestPairTypeInInt = (int)cardPair.pairType;                
                 }
             }
             
-            if ((int)cardPair.pairType > lastBestRankInInt) {
+            if ((int)cardPair.pairType > bestPairTypeInInt) {
                 bestPair = cardPair;
-                lastBestRankInInt = (int)cardPair.pairType;
+                bestPairTypeInInt = (int)cardPair.pairType;
             }
         }
         return bestPair;
