@@ -37,7 +37,7 @@ public class PokerWinnerDecider  {
             case PairTypes.STRAIGHT:
             case PairTypes.FLUSH:
             case PairTypes.STRAIGHT_FLUSH:
-                return DecideWinnerByRankRecusive(drawPlayers, pairTypeOfDraw);
+                return DecideWinnerCardByCard(drawPlayers, pairTypeOfDraw);
 
             case PairTypes.HIGH_CARD:
             case PairTypes.ONE_PAIR:   
@@ -80,7 +80,7 @@ public class PokerWinnerDecider  {
     /// top player; a player below the top at an index is out of the later ones and of the cards in
     /// hand. Each best pair needs five ranks.
     /// </summary>
-    private static PokerPlayer DecideWinnerByRankRecusive(List<PokerPlayer> drawPlayers, PairTypes pairTypeOnDraw) {
+    private static PokerPlayer DecideWinnerCardByCard(List<PokerPlayer> drawPlayers, PairTypes pairTypeOnDraw) {
         int currentCardIndex = 4;
         PokerPlayer winnerPlayer = null;
 
