@@ -156,7 +156,7 @@ public class PokerWinnerDecider  {
         foreach (PokerPlayer drawPlayer in drawPlayers) {
             foreach (PokerCardRanks pokerCardRank in drawPlayer.GetBestPair().pokerCardRanks) {
                 PokerCardRanks pokerCardRankLocal = pokerCardRank;
-                List<PokerCardRanks> aKindFound = drawPlayer.GetBestPair().pokerCardRanks.FindAll(pokerCard => pokerCard == pokerCardRankLocal);
+                List<PokerCardRanks> aKindFound = drawPlayer.GetBestPair().pokerCardRanks.FindAll(rank => rank == pokerCardRankLocal);
                 if (aKindFound.Count == 3) {
                     if ((int)aKindFound[0]> highestRankInFullHouse) {
                         highestRankInFullHouse = (int)aKindFound[0];
