@@ -13,7 +13,7 @@ public class PokerWinnerTestHelper{
     public static List<PokerPlayer> CreatePokerPlayers(int amount, PokerPlayer pokerPlayerPrefab){
         List<PokerPlayer> players = new List<PokerPlayer>();
         for (int  i = 0; i < amount; i++) {
-            PokerPlayer newPlayer = (PokerPlayer)UnityEngine.Object.Instantiate (pokerPlayerPrefab);
+            PokerPlayer newPlayer = UnityEngine.Object.Instantiate (pokerPlayerPrefab);
             newPlayer.name = "pokerplayer_test_" + i;
             players.Add (newPlayer);
         }
