@@ -17,7 +17,7 @@ public class CallEnemiesAction : MortonAction
     public float maximumSpawnTimeout = 3f;
     public int minimumAmountOfEnemiesSpawned = 1;
     public int maximumAmountOfEnemiesSpawned = 4;
-    private int chosenIndex;
+    private int enemyTypeIndex;
     private int enemiesAlive;
     private int amountOfEnemiesToSpawn;
 
@@ -26,7 +26,7 @@ public class CallEnemiesAction : MortonAction
     {
         // One enemy type is chosen per action, so every spawned enemy in the wave is the same
         // type.
-        chosenIndex = Random.Range(0, enemyTypesThatCanBeSpawned.Count);
+        enemyTypeIndex = Random.Range(0, enemyTypesThatCanBeSpawned.Count);
         morton.OnSpawnEnemies();
         // The max is exclusive: with the defaults 1 and 4, a wave holds 1 to 3 enemies.
         amountOfEnemiesToSpawn = Random.Range(minimumAmountOfEnemiesSpawned, maximumAmountOfEnemiesSpawned);
@@ -62,8 +62,8 @@ public class CallEnemiesAction : MortonAction
     #region Spawning
     private void SpawnEnemy()
     {
-        int chosenIndexTwo = Random.Range(0, spawnTargets.Length);
-        Enemy enemy = (Enemy)Instantiate(enemyTypesThatCanBeSpawned[chosenIndex], spawnTargets[chosenIndexTwo].position, Quaternion.identity);
+        int spawnTargetIndex = Random.Range(0, spawnTargets.Length);
+        Enemy enemy = (Enemy)Instantiate(enemyTypesThatCanBeSpawned[enemyTypeIndex], spawnTargets[spawnTargetIndex].position, Quaternion.identity);
         // Listening to each enemy is what delivers OnBeforeEnemyDies.
         enemy.AddEventListener(gameObject);
         enemy.active = true;
