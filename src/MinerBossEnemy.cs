@@ -26,7 +26,7 @@ public class MinerBossEnemy : BossEnemy
     /// <summary>
     /// Axes left in the current burst; counted down once per throw in SwitchState.
     /// </summary>
-    private int amountOfAxesThrown;
+    private int axesLeftToThrow;
     /// <summary>
     /// Only the most recently thrown axe is kept; OnAxeHit reacts only to this one.
     /// </summary>
@@ -212,7 +212,7 @@ public class MinerBossEnemy : BossEnemy
     private void PrepareToThrowAxesAtPlayer()
     {
         // The max is exclusive here as well, so maxAmountOfAxesThrown itself is never drawn.
-        amountOfAxesThrown = Random.Range(minAmountOfAxesThrown, maxAmountOfAxesThrown);
+        axesLeftToThrow = Random.Range(minAmountOfAxesThrown, maxAmountOfAxesThrown);
         Invoke("ThrowAxeAtPlayer", 1f);
     }
 
@@ -244,7 +244,7 @@ public class MinerBossEnemy : BossEnemy
                 // A burst that is used up goes back to the rock rain. The early return keeps
                 // bossState from being overwritten with ThrowingAxeAtPlayer after the recursive
                 // call.
-                if (amountOfAxesThrown > 0)
+                if (axesLeftToThrow > 0)
                 {
                     // The next throw is scheduled before this one plays, so throws keep coming on
                     // a timer whether or not the animation has finished.
@@ -255,7 +255,7 @@ public class MinerBossEnemy : BossEnemy
                     SwitchState(BossState.StartRockRain);
                     return;
                 }
-                amountOfAxesThrown--;
+                axesLeftToThrow--;
 
                 // Stage one picks only 0 or 1, a single high or low axe. Stage two picks from 0 to
                 // 4, so 2, 3 and 4 (three chances in five) throw two axes.
