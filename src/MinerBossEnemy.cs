@@ -346,9 +346,9 @@ public class MinerBossEnemy : BossEnemy
         }
     }
 
-    public void OnAxeHit(GameObject gameObject)
+    public void OnAxeHit(GameObject hitObject)
     {
-        Ceiling ceiling = gameObject.GetComponent<Ceiling>();
+        Ceiling ceiling = hitObject.GetComponent<Ceiling>();
         // Only a ceiling hit from the current axe that reports it can hit the ceiling starts the
         // rain.
         if(ceiling && thrownAxe && thrownAxe.CanHitCeiling())
