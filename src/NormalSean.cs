@@ -66,8 +66,8 @@ public class NormalSean : Enemy {
 	public void DoGrabBomb() {
 		canBeHit = true;
 		this.CancelInvoke("DoGrabBomb");
-		int random = UnityEngine.Random.Range(0, bombs.Count);
-		bombToThrow = bombs[random];
+		int bombIndex = UnityEngine.Random.Range(0, bombs.Count);
+		bombToThrow = bombs[bombIndex];
 
 		// The bomb prefab name picks the animations, so each bomb needs matching "Grab"+name and
 		// "Throwing"+name animations.

@@ -49,8 +49,8 @@ public class StageCoachSean : Enemy {
 	/// Schedules itself again, so throws repeat every throwTimeout seconds until StopThrowing.
 	/// </summary>
 	public void ThrowBomb() {
-		int random = UnityEngine.Random.Range(0, bombs.Count);
-		bombToThrow = bombs[random];
+		int bombIndex = UnityEngine.Random.Range(0, bombs.Count);
+		bombToThrow = bombs[bombIndex];
 		
 		EnemyDynamite bomb = (EnemyDynamite)GameObject.Instantiate(bombToThrow, throwPosition.position, Quaternion.identity);
 		bomb.SetTarget(target);
