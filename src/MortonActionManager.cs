@@ -60,13 +60,9 @@ public class MortonActionManager : MonoBehaviour {
 	}
 
 	private MortonAction FindActionByType(MortonActionType mortonActionType) {
-		MortonAction result = null;
-
-		result = mortonActions.Find(
+		return mortonActions.Find(
                 delegate(MortonAction mortonAction) {
                     return mortonAction.mortonActionType == mortonActionType;
                 });
-
-		return result;
 	}
 }
