@@ -45,26 +45,26 @@ public class RouletteSpinCutSceneComponent : CutSceneComponent
 		LuckTypes luckFactor = LuckTypes.NONE;
 
 		Player player = targets[currentIndex].GetComponent<Player>();
-		var duelist = targets[currentIndex].GetComponent<RouletteBossEnemy>();
+		var rouletteBoss = targets[currentIndex].GetComponent<RouletteBossEnemy>();
 		// A target with neither Player nor RouletteBossEnemy keeps LuckTypes.NONE and always gets
 		// a blank.
 		if (player)
 		{
 			luckFactor = LuckUtil.AssertWhichLuckTypeWillBeApplied(player.GetLuck(), 1f, true);
 		}
-		else if (duelist)
+		else if (rouletteBoss)
 		{
-			// The last argument is false for the duelist and true for the player.
-			luckFactor = LuckUtil.AssertWhichLuckTypeWillBeApplied(duelist.GetLuck(), 1f, false);
+			// The last argument is false for the boss and true for the player.
+			luckFactor = LuckUtil.AssertWhichLuckTypeWillBeApplied(rouletteBoss.GetLuck(), 1f, false);
 		}
 
 		if(luckFactor == LuckTypes.UNLUCKY)
 		{
 			rouletteGun.DoShoot();
-			if (duelist)
+			if (rouletteBoss)
 			{
-				duelist.OnDie();
-				// The game ends only with the duelist's death; every other outcome restarts it.
+				rouletteBoss.OnDie();
+				// The game ends only with the boss's death; every other outcome restarts it.
 				Invoke("DeActivate", 1f);
 			}
 			if (player)
