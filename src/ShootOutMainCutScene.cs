@@ -9,7 +9,7 @@ public class ShootOutMainCutScene : CutSceneComponent
 	public Collider levelFinisherCollider;
 	public Scene sceneToLoadOnDone;
 	public SoundObject music;
-	private ShootOutMainCutScene.State state;
+	private State state;
 	public Duelist duelist;
 	public Player player;
 	private SoundObject shootSound;
@@ -43,19 +43,19 @@ public class ShootOutMainCutScene : CutSceneComponent
 
 	public void OnDuelistShot()
 	{
-		if (state == ShootOutMainCutScene.State.DEFAULT)
+		if (state == State.DEFAULT)
 		{
 			SwitchState(State.DUELISTSHOT);
 		}
 	}
 
-	private void SwitchState(ShootOutMainCutScene.State newState)
+	private void SwitchState(State newState)
 	{
 		// The first state change wins; later shots from either side are ignored.
-		if (state == ShootOutMainCutScene.State.DEFAULT)
+		if (state == State.DEFAULT)
 		{
 			state = newState;
-			if (newState == ShootOutMainCutScene.State.DUELISTSHOT)
+			if (newState == State.DUELISTSHOT)
 			{
 				duelist.PlayShootAnimations();
 				player.OnDie();
@@ -63,7 +63,7 @@ public class ShootOutMainCutScene : CutSceneComponent
 				coffinUndertaker.MoveTo(transform.Find("MoveTargetPlayer").GetComponent<TriggerListener>(), true);
 				Logger.Log("duelist won");
 			}
-			if (newState == ShootOutMainCutScene.State.PLAYERSHOT)
+			if (newState == State.PLAYERSHOT)
 			{
 				player.GetCharacterControl().OnShot();
 				// The duelist's death is saved before OnDie so it is stored even if the scene
@@ -77,7 +77,7 @@ public class ShootOutMainCutScene : CutSceneComponent
 			}
 
 			shootSound.Play(true);
-			if (newState == ShootOutMainCutScene.State.PLAYERSHOT)
+			if (newState == State.PLAYERSHOT)
 			{
 				// Only the winning player gets control back, after two seconds, along with the
 				// level exit collider.
