@@ -13,7 +13,7 @@ public class MortonAction : DispatchBehaviour
 
 	/**
      * Initializes the action.
-     * Give both the morton and the mortonson instance, if you are not in the one of the two your self, you can get them by typing: morton.mortonSon or mortonSon.moton
+     * Give both the morton and the mortonson instance; the son can also be reached as morton.mortonSon, but the son has no link back to Morton.
      * */
     public void Initialize(Morton morton, MortonSon mortonSon)
     {
