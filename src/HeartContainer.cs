@@ -25,7 +25,7 @@ public class HeartContainer : MonoBehaviour
 	/// </summary>
 	public void ExpandHeartsTo (int maxHearts) {
 		for(int i = hearts.Count; i < maxHearts; i++) {
-			GameObject heart = (GameObject)Instantiate(heartPrefab);
+			GameObject heart = Instantiate(heartPrefab);
 			heart.transform.parent = transform;
 			heart.transform.localPosition = new Vector3(i * heartOffset, 0.0f, 0.0f);
 			hearts.Add(heart.GetComponent<SpriteRenderer>());

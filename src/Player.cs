@@ -346,7 +346,7 @@ public class Player : DispatchBehaviour
 	}
 
 	public CharacterControl GetCharacterControl () {
-		return GetComponent<CharacterControl>() as CharacterControl;
+		return GetComponent<CharacterControl>();
 	}
 
 
