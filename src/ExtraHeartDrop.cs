@@ -13,7 +13,6 @@ public class ExtraHeartDrop : DuckItem
     {
         base.OnTriggerEnter(coll);
 
-        LuckyPickup luckyPickup = coll.gameObject.GetComponent<LuckyPickup>();
         Player player = coll.gameObject.GetComponent<Player>();
 
         // The maximum is raised before the save so the save stores the extra heart. The save
