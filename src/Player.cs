@@ -332,9 +332,7 @@ public class Player : DispatchBehaviour
 	public FlyPosition GetRandomFlyPosition () {
 		// Integer Random.Range excludes the max, so the index stays within the array; an empty
 		// array throws.
-		int number = UnityEngine.Random.Range(0, flyPositions.Length);
-		
-		return flyPositions[number];
+		return flyPositions[UnityEngine.Random.Range(0, flyPositions.Length)];
 	}
 
 	public Transform GetShoulder () {
