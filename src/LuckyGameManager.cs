@@ -280,7 +280,7 @@ public class LuckyGameManager : GameManager
         else
         {
             saveDataCollection.playerCanUseShield = false;
-            saveDataCollection.playerCanThrowDynamite = false; ;
+            saveDataCollection.playerCanThrowDynamite = false;
             saveDataCollection.playerCanUseShotGun = false;
             saveDataCollection.cash = saveDataCollection.cashAtStartOfLevel;
         }
