@@ -146,14 +146,15 @@ public class PokerPlayer : DispatchBehaviour {
     }
 
 	/// <summary>
-	/// Adds chips until this player's bet reaches newAmount. If the gap to pay is at least the
-	/// money left, the player goes all in with everything.
+	/// Adds chips until this player's bet reaches newAmount. If the target is the money left (the
+	/// raise button's top) or the gap to pay is at least the money left, the player goes all in with
+	/// everything.
 	/// </summary>
 	public void FillUpBetAmountTo(int newAmount) {
 		// Only the gap between the target and the chips already out is paid. For example, a target
 		// of 30 with 10 already down pays 20.
 		int amountToFill = newAmount - pokerChipsContainer.GetChipsValue ();
-		if (amountToFill >= totalMoneyAmount) {
+		if (newAmount == totalMoneyAmount || amountToFill >= totalMoneyAmount) {
 			Logger.Log ("going all in! with " + totalMoneyAmount);
 			newAmount = totalMoneyAmount;
             roundInfo.OnAllIn(newAmount);

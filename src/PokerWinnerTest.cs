@@ -185,8 +185,9 @@ public class PokerWinnerTest : MonoBehaviour{
     }
 
     /// <summary>
-    /// The table holds three twos, so both players have a full house on twos; the pocket fives beat
-    /// the pocket threes as the pair, so the second player wins.
+    /// The table holds three twos, a three and a five, so each pocket pair makes a second three of a
+    /// kind; the higher three counts as the three, and fives full of twos beat threes full of twos,
+    /// so the second player wins.
     /// </summary>
     private void TestWhenBothPlayersHaveTwoThreeOfAKindsThenTheWinnerWillWinBasedOnBestThreeOfAKind(){
         List<PokerPlayer> players = PokerWinnerTestHelper.CreatePokerPlayers (2, pokerPlayerPrefab);

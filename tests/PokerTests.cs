@@ -155,6 +155,27 @@ public class PokerTests : SceneTest
 	}
 
 	[Fact]
+	public void TheRaiseButtonsTopPutsTheBigBlindAllInAndHisWinTakesHisSidePot()
+	{
+		UnityEngine.Random.seed = 13;
+		PokerManager manager = Scenes.PokerTable("Doc");
+		bool wentAllIn = false;
+		PlayHand(manager, human =>
+		{
+			if (!wentAllIn)
+			{
+				wentAllIn = true;
+				Choose(human, 1, 200);
+				Assert.Equal(990, human.betRaiseButton.GetCurrentRaiseAmount());
+				Assert.True(human.GetComponent<PokerPlayer>().GetRoundInfo().IsGoingAllIn());
+			}
+			else Choose(human, 0);
+		});
+		Assert.True(HandDone(manager));
+		Assert.Equal((1035, 965), (manager.pokerPlayersOrdered[0].GetTotalMoneyAmount(), manager.pokerPlayersOrdered[1].GetTotalMoneyAmount()));
+	}
+
+	[Fact]
 	public void ABetAboveTheMoneyLeftPaysOnlyTheGapWhileTheGapCanBePaid()
 	{
 		PokerManager manager = Scenes.PokerTable("Doc");
